@@ -181,7 +181,7 @@ public class BaseGameManager : Singleton<BaseGameManager>
 		GetCommonMethod.SetEvent("キッチン_上右の扉", GetObjReference.GetKitchen.TopRight);
 		// The exit door is bound to the virtual EscapeDoorOpen, so each stage's override applies
 		// its key check.
-		GetCommonMethod.SetEvent("脱出ドア", EscapeDoorOpen);
+		GetCommonMethod.SetEvent("脱出ドア", () => EscapeDoorOpen());
 		GetCommonMethod.SetEvent("冷蔵庫", GetObjReference.GetFridge.Up);
 		GetCommonMethod.SetEvent("冷凍庫の扉の開閉", GetObjReference.GetFridge.FreezerDoor);
 		GetCommonMethod.SetEvent("冷蔵庫の扉の開閉", GetObjReference.GetFridge.FridgeDoor);

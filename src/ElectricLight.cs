@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using EscapeSystem;
 
 /// <summary>
 /// 電球にぶら下がっている紐用のクラス。

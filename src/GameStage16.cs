@@ -430,7 +430,7 @@ public class GameStage16 : BaseGameManager
         else
         {
             Session.SetBoolean("正解", true);
-            tenkey.SetLampActive(Tenkey.TenkeyLamp.Green);
+            tenkey.SetLampActive(Tenkey.TenkeyLamp.Green, true);
             UpLockActive(true);
             // The green lamp shows for half a second before everything closes; the unlock waits
             // one more frame so the closing taps do not fall through.

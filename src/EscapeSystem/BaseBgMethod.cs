@@ -27,7 +27,7 @@ namespace EscapeSystem
 		#endregion
 		
 		
-		protected Dictionary<string,MethodEvent> events = new Dictionary<string, MethodEvent>();
+		protected static Dictionary<string,MethodEvent> events = new Dictionary<string, MethodEvent>();
 		
 		#region プロセス
 		

@@ -1,0 +1,39 @@
+using UnityEngine;
+
+/// <summary>
+/// [Flags]列挙のインスペクター表示（マスク選択）. No effect at run time.
+/// </summary>
+public class EnumFlagsAttribute : PropertyAttribute
+{
+}
+
+/// <summary>
+/// インスペクターの範囲指定. No effect at run time.
+/// </summary>
+public class MyRangeAttribute : PropertyAttribute
+{
+	public readonly float min;
+	public readonly float max;
+
+	public MyRangeAttribute(float min, float max)
+	{
+		this.min = min;
+		this.max = max;
+	}
+}
+
+/// <summary>
+/// インスペクターのボタン: runs the named method (function) under the label name. No effect at run
+/// time.
+/// </summary>
+public class ButtonAttribute : PropertyAttribute
+{
+	public readonly string function;
+	public readonly string name;
+
+	public ButtonAttribute(string function, string name)
+	{
+		this.function = function;
+		this.name = name;
+	}
+}
