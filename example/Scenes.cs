@@ -1,0 +1,426 @@
+// The host's part, standing in for the scene files Unity would load: builds, in code, only the objects and
+// serialized references that the game looks up, by the names it uses, with blank art. Not the game's scenes.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using AssetBundles;
+using EscapeSystem;
+using GameExtention;
+using UI;
+using UI.StageSelect;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class Scenes
+{
+	public const int Stage2DLayer = 8, Stage3DLayer = 9, UILayer = 5;
+
+	/// <summary>Stage tables beyond the shared room: stage number → lines (see StageTables).</summary>
+	public static readonly Dictionary<int, string[]> Stages = new Dictionary<int, string[]>();
+
+	public static string RepoRoot
+	{
+		get
+		{
+			var dir = new DirectoryInfo(AppContext.BaseDirectory);
+			while (dir != null && !Directory.Exists(Path.Combine(dir.FullName, "stubs", "server"))) dir = dir.Parent;
+			return dir != null ? dir.FullName : Directory.GetCurrentDirectory();
+		}
+	}
+
+	/// <summary>A clean engine with the game's scenes registered, the layer table, and the servers' replacements.</summary>
+	public static void Setup()
+	{
+		UnityHost.Reset();
+		UnityHost.SetLayer(Stage2DLayer, "Stage2DObj");
+		UnityHost.SetLayer(Stage3DLayer, "Stage3DObj");
+		string server = Path.Combine(RepoRoot, "stubs", "server");
+		ServerExamination.Override = new Uri(server + Path.DirectorySeparatorChar).AbsoluteUri;
+		AssetBundleManager.HostDir = Path.Combine(server, "assets");
+		foreach (var table in StageTables.All) Stages[table.Key] = table.Value;
+
+		var order = new List<string> { "Home", "Select" };
+		UnityHost.RegisterScene("Home", BuildHome);
+		UnityHost.RegisterScene("Select", BuildSelect);
+		UnityHost.RegisterScene("UI", BuildUI);
+		UnityHost.RegisterScene("Result", BuildResult);
+		for (int i = 1; i <= 25; i++)
+		{
+			int stage = i;
+			string name = "Stage" + i.ToString("d2");
+			UnityHost.RegisterScene(name, () => BuildStage(stage));
+			order.Add(name);
+		}
+		order.Add("Result");
+		order.Add("UI");
+		UnityHost.SetBuildOrder(order.ToArray());
+		CameraFade.IsFadeLock = false;
+	}
+
+	#region helpers
+	public static GameObject Obj(string name, GameObject parent = null, bool active = true)
+	{
+		var go = new GameObject(name);
+		if (parent != null) go.transform.SetParent(parent.transform, false);
+		go.SetActive(active);
+		return go;
+	}
+
+	public static T Add<T>(GameObject parent, string name, bool active = true) where T : Component
+	{
+		return Obj(name, parent, active).AddComponent<T>();
+	}
+
+	static void Set(object target, string field, object value) { UnityHost.SetField(target, field, value); }
+
+	/// <summary>An instance of a [Serializable] nested type (private ones too) with the given fields set.</summary>
+	static object Make(Type type, params object[] fieldvalues)
+	{
+		object obj = Activator.CreateInstance(type, true);
+		for (int i = 0; i < fieldvalues.Length; i += 2) Set(obj, (string)fieldvalues[i], fieldvalues[i + 1]);
+		return obj;
+	}
+
+	static ButtonObj Button(GameObject parent, string name)
+	{
+		var button = Add<ButtonObj>(parent, name);
+		button.gameObject.AddComponent<UISprite>();
+		return button;
+	}
+
+	/// <summary>Clips every animator shares: the door, keypads; stage tables add theirs (an end event each).</summary>
+	static RuntimeAnimatorController Controller(IEnumerable<string> stageclips)
+	{
+		var clips = new List<AnimationClip>
+		{
+			Clip("ドア開く", 1f, true), Clip("途中からドア開く", 0.5f, true), Clip("半開き", 0.5f, false),
+		};
+		clips.AddRange(stageclips.Select(line => line.Split(' ')).Select(p => Clip(p[1], float.Parse(p[2]), true)));
+		return new RuntimeAnimatorController(clips.ToArray());
+	}
+
+	static AnimationClip Clip(string name, float length, bool endevent)
+	{
+		var clip = new AnimationClip { name = name, length = length };
+		if (endevent) clip.AddEvent(new UnityEngine.AnimationEvent { time = length, functionName = "OnAnimationEvent" });
+		return clip;
+	}
+
+	/// <summary>Every scene holds the persistent fade and asset loader; the copies that are not the instance remove themselves.</summary>
+	static void Persistent()
+	{
+		var fade = Obj("CameraFade", null, false);
+		var body = Obj("Body", fade, false);
+		var tex = Add<UnityEngine.UI.Image>(body, "WhiteTex");
+		Set(fade.AddComponent<CameraFade>(), "body", body);
+		Set(fade.GetComponent<CameraFade>(), "whitetex", tex);
+		Set(fade.GetComponent<CameraFade>(), "loading_text", Add<UnityEngine.UI.Text>(body, "LoadingText", false));
+		fade.SetActive(true);
+
+		var data = Obj("AssetBundleData", null, false);
+		var bar = Add<DLProgressBar>(data, "DLProgressBar");
+		var barbody = Obj("Body", bar.gameObject, false);
+		Set(bar, "body", barbody);
+		Set(bar, "progresslabel", Add<UILabel>(barbody, "Label"));
+		Set(bar, "progressbar", Add<UISprite>(barbody, "Bar"));
+		var loader = data.AddComponent<AssetBundleData>();
+		Set(loader, "dlprogressbar", bar);
+		loader.abtags = new List<string> { "sprite/title", "sprite/item" };
+		loader.filenames = new List<string> { "title_logo", "St01_item_key" };
+		data.SetActive(true);
+	}
+
+	static SpriteAssetChange SpriteLoader(GameObject parent, string assetlevel, string filename)
+	{
+		var loader = Add<SpriteAssetChange>(parent, "SpriteLoader");
+		Set(loader, "render", loader.gameObject.AddComponent<SpriteRenderer>());
+		Set(loader, "assetlevel", assetlevel);
+		Set(loader, "filename", filename);
+		Set(loader, "popup_index", 1);
+		return loader;
+	}
+	#endregion
+
+	#region Home, Select, Result
+	static void BuildHome()
+	{
+		Persistent();
+		var home = Obj("Home").AddComponent<Home>();
+		Set(home, "actpackage", Add<ActPackage>(home.gameObject, "ActPackage"));
+		Set(home, "escape", Add<AdEscapeBaner>(home.gameObject, "EscapeBanner"));
+		Set(home, "title", Obj("Title", home.gameObject, false));
+		Set(home, "spriteloader", SpriteLoader(home.gameObject, "title", "title_logo"));
+	}
+
+	static void BuildSelect()
+	{
+		Persistent();
+		var select = Obj("StageSelect").AddComponent<UIStageSelect>();
+		var grid = Add<UIGrid>(select.gameObject, "Grid");
+		grid.transform.position = new Vector3(1000f, 0f, 0f);
+		var level = Add<UISceneLevel>(grid.gameObject, "Stage01");
+		level.gameObject.AddComponent<BoxCollider2D>();
+		level.gameObject.layer = UILayer;
+		Set(level, "number_label", Add<UILabel>(level.gameObject, "Number"));
+		Set(level, "grayfilter", Obj("GrayFilter", level.gameObject));
+		Set(level, "option", Obj("ClearMark", level.gameObject, false));
+		Set(select, "parent", grid.gameObject);
+		Set(select, "stage01", level);
+		Set(select, "spriteloader", SpriteLoader(select.gameObject, "title", "title_logo"));
+	}
+
+	static void BuildResult()
+	{
+		Persistent();
+		var result = Obj("Result").AddComponent<Result>();
+		Set(result, "review_buttons", Obj("ReviewButtons", result.gameObject));
+	}
+	#endregion
+
+	#region UI
+	static void BuildUI()
+	{
+		var root = Obj("UI Root");
+		root.layer = UILayer;
+		var camera = Obj("Camera", root);
+		camera.transform.position = new Vector3(1000f, 0f, -10f);
+		camera.AddComponent<Camera>().orthographic = true;
+		camera.AddComponent<UICamera>();
+
+		var toolbar = Add<UIToolBar>(root, "ToolBar");
+		var top = Add<UITopbar>(toolbar.gameObject, "Topbar");
+		Set(top, "stagenumber_label", Add<UILabel>(top.gameObject, "StageNumber"));
+		Set(top, "home_button", Button(top.gameObject, "Home"));
+		Set(top, "select_button", Button(top.gameObject, "Select"));
+		Set(top, "stagelabel_anchor", Add<UIAnchor>(top.gameObject, "StageLabelAnchor"));
+		Set(top, "bgname_label", Add<UILabel>(top.gameObject, "BgName"));
+		Set(top, "itembox_obj", Obj("ItemBox", top.gameObject));
+		var bottom = Add<UIBottombar>(toolbar.gameObject, "Bottombar");
+		bottom.gameObject.AddComponent<UIAnchor>();
+		Set(bottom, "left", Make(typeof(UIBottombar.ArrowObj), "_arrow", Add<UISprite>(bottom.gameObject, "Left")));
+		Set(bottom, "right", Make(typeof(UIBottombar.ArrowObj), "_arrow", Add<UISprite>(bottom.gameObject, "Right")));
+		Set(bottom, "upclose", Button(bottom.gameObject, "UpClose"));
+		Set(bottom, "bgupclose", Button(bottom.gameObject, "BgUpClose"));
+		var joystick = Add<UIJoyStick>(bottom.gameObject, "JoyStick");
+		Set(joystick, "joystick", Add<UISprite>(joystick.gameObject, "Stick"));
+		Set(joystick, "bgsprite", Add<UISprite>(joystick.gameObject, "Bg"));
+		Set(bottom, "joystick", joystick);
+		Set(toolbar, "topbar", top);
+		Set(toolbar, "bottombar", bottom);
+
+		var menu = Add<UIMenu>(root, "Menu");
+		Type menutype = typeof(UIMenu);
+		Set(menu, "body", Obj("Body", menu.gameObject, false));
+		Set(menu, "button", Make(menutype.GetNestedType("Button", System.Reflection.BindingFlags.NonPublic),
+			"home", Button(menu.gameObject, "HomeButton"), "stageselect", Button(menu.gameObject, "SelectButton"),
+			"back", Button(menu.gameObject, "BackButton"), "hint", Button(menu.gameObject, "HintButton"),
+			"answer", Button(menu.gameObject, "AnswerButton")));
+		Set(menu, "hintlabel", Add<UILabel>(menu.gameObject, "HintLabel"));
+		Set(menu, "infolabel", Add<UILabel>(menu.gameObject, "InfoLabel"));
+		Set(menu, "stagenumber_label", Add<UILabel>(menu.gameObject, "StageNumber"));
+		var hintbody = Obj("HintView", menu.gameObject, false);
+		var scroll = Add<UIScrollView>(hintbody, "ScrollView");
+		scroll.gameObject.AddComponent<UIPanel>();
+		Set(menu, "hintview", Make(menutype.GetNestedType("HintView", System.Reflection.BindingFlags.NonPublic),
+			"editor_button", Obj("EditorButton", hintbody), "body", hintbody, "scrollview", scroll,
+			"scrollbar", Add<UIScrollBar>(hintbody, "ScrollBar"), "center", scroll.gameObject.AddComponent<UICenterOnChild>(),
+			"hintlabel", Add<UILabel>(scroll.gameObject, "Text", false), "infolabel", Add<UILabel>(hintbody, "Info"),
+			"hinttext", "ヒントを読み込めませんでした", "answertext", "答えを読み込めませんでした"));
+
+		var clear = Add<UIStageClear>(root, "StageClear");
+		Set(clear, "panel", Obj("Panel", clear.gameObject, false));
+		Set(clear, "clearobj", Obj("Clear", clear.gameObject, false));
+		root.AddComponent<UIManager>();
+	}
+	#endregion
+
+	#region Stage
+	/// <summary>
+	/// The room every stage shares. "bg VIEW TAG [HANDLER]": a touchable object in room view VIEW;
+	/// "up CLOSEUP [TAG [HANDLER]]": a close-up and a touchable object in it. HANDLER is Component.Method
+	/// on the stage (Stage.Method for the stage's manager) or #TAG for CommonMethod's table.
+	/// </summary>
+	static readonly string[] Room =
+	{
+		"bg 01 ソファ Bg01Method.OnSofaTouch", "bg 01 ミニテーブル Bg01Method.OnMinitableTouch",
+		"bg 02 観葉植物 Bg02Method.OnPlantTouch", "bg 02 ゴミ箱 #ゴミ箱",
+		"bg 03 キッチン左 Bg03Method.OnKitcheLeftTouch", "bg 03 キッチン中央 Bg03Method.OnKitcheCenterTouch",
+		"bg 03 キッチン右 Bg03Method.OnKitcheRightTouch", "bg 03 キッチン上 Bg03Method.OnKitcheTopTouch",
+		"bg 04 冷蔵庫 Bg04Method.OnRefrigeratorTouch", "bg 05 脱出ドア Bg05Method.OnEscapDoor",
+		"bg 06 クローゼット Bg06Method.OnClosetTouch",
+		"bg 07 時計 #時計", "bg 07 テーブルの俯瞰 #テーブルの俯瞰", "bg 07 テーブルの仰視 #テーブルの仰視",
+		"bg 08 ゴミ箱の俯瞰 #ゴミ箱の俯瞰",
+		"up ソファ 左クッション Bg01Method.OnLeftCushion", "up ソファ 右クッション Bg01Method.OnRightCushion",
+		"up ミニテーブル", "up 観葉植物 土 Bg02Method.OnPlantSoilTouch", "up 観葉植物の俯瞰",
+		"up キッチン左 下左の扉 Bg03Method.OnKitchenBottomLeftDoor",
+		"up キッチン中央 上段引き出し Bg03Method.OnKitchenTopDrawer",
+		"up キッチン中央 中段引き出し Bg03Method.OnKitchenMiddleDrawer",
+		"up キッチン中央 下段引き出し Bg03Method.OnKitchenBottomDrawer",
+		"up キッチン右 下右の扉 Bg03Method.OnKitchenBottomRightDoor",
+		"up キッチン上 上左の扉 Bg03Method.OnKitchenTopLeftDoor", "up キッチン上 上右の扉 Bg03Method.OnKitchenTopRightDoor",
+		"up 冷蔵庫 冷凍庫の扉 Bg04Method.OnFreezerDoorSwitch", "up 冷蔵庫 冷蔵庫の扉 Bg04Method.OnFridgeDoorSwitch",
+		"up クローゼット 扉 Bg06Method.OnClosetDoorTouch", "up クローゼット 引き出し Bg06Method.OnClosetDrawerTouch",
+		"up クローゼットの扉 扉の開閉 Bg06Method.OnClosetDoor",
+		"up クローゼットの引き出し 上段引き出し Bg06Method.OnClosetTopDrawerf",
+		"up クローゼットの引き出し 下段引き出し Bg06Method.OnClosetBottomDrawer",
+		"up 時計", "up テーブルの俯瞰", "up テーブルの仰視", "up ゴミ箱 俯瞰 #ゴミ箱の俯瞰", "up ゴミ箱の俯瞰",
+	};
+
+	/// <summary>Room views 部屋/01..08 and the clear view ステージクリア/09.</summary>
+	static readonly string[] Views = { "01", "02", "03", "04", "05", "06", "07", "08" };
+
+	static void BuildStage(int stage)
+	{
+		Persistent();
+		string[] table;
+		if (!Stages.TryGetValue(stage, out table)) table = new string[0];
+		var lines = Room.Concat(table).ToList();
+		var controller = Controller(lines.Where(line => line.StartsWith("clip ")));
+
+		var root = Obj("Stage" + stage.ToString("d2"), null, false);
+		Type stagetype = Type.GetType("GameStage" + stage.ToString("d2") + ", Assembly-CSharp");
+		var manager = (BaseGameManager)root.AddComponent(stagetype);
+		root.AddComponent<ObjReferenceGroup>();
+
+		var methods = Obj("CommonMethod", root);
+		methods.AddComponent<CommonMethod>();
+		methods.AddComponent<Bg01Method>(); methods.AddComponent<Bg02Method>(); methods.AddComponent<Bg03Method>();
+		methods.AddComponent<Bg04Method>(); methods.AddComponent<Bg05Method>(); methods.AddComponent<Bg06Method>();
+
+		var cameras = Add<CameraController>(root, "CameraController");
+		var stagecamera = Add<Camera>(cameras.gameObject, "StageCamera");
+		stagecamera.orthographic = true;
+		stagecamera.tag = "MainCamera";
+		stagecamera.transform.position = new Vector3(0f, 0f, -10f);
+		Set(cameras, "stagecamera", stagecamera);
+		Set(cameras, "subcamera", Add<Camera>(cameras.gameObject, "SubCamera"));
+
+		var bgmanager = Obj("BgObjManager", root);
+		var views = new Dictionary<string, GameObject>();
+		foreach (var view in Views.Concat(new[] { "09" }))
+		{
+			var group = Add<BgObjGroup>(bgmanager, view, view == "01");
+			group.gameObject.AddComponent<StageBackground>();
+			Set(group, "_location", view == "09" ? "ステージクリア" : "部屋");
+			Set(group, "_tag", view);
+			views[view] = group.gameObject;
+		}
+		bgmanager.AddComponent<BgObjManager>();
+
+		var upscreen = Obj("UpScreenManager", root);
+		upscreen.transform.position = new Vector3(0f, 0f, 100f);
+		upscreen.AddComponent<UpScreenManager>();
+		var closeups = new Dictionary<string, GameObject>();
+
+		var input = Add<InputEventTrigger>(root, "InputEventTrigger");
+		Set(input, "tap2dlayers", (LayerMask)(1 << Stage2DLayer));
+		Set(input, "tap3dlayers", (LayerMask)(1 << Stage3DLayer));
+
+		var items = Add<ItemManager>(root, "ItemManager");
+		items.transform.position = new Vector3(1000f, -400f, 0f);
+		Add<UIGrid>(items.gameObject, "Grid");
+		var slot = Obj("Slot");
+		slot.AddComponent<UI2DSprite>();
+		slot.AddComponent<BoxCollider2D>();
+		slot.layer = UILayer;
+		slot.transform.position = new Vector3(5000f, 5000f, 0f);
+		Set(items, "slotprefab", slot);
+
+		foreach (var line in lines.Where(l => !l.StartsWith("clip ")))
+		{
+			string[] p = line.Split(' ');
+			GameObject place;
+			if (p[0] == "bg")
+			{
+				place = views[p[1]];
+				var obj = Obj(p[2], place);
+				Set(obj.AddComponent<BgObjEvent>(), "eventtag", p[2]);
+				obj.GetComponent<BoxCollider2D>().size = new Vector2(0.8f, 0.8f);
+				obj.transform.localPosition = GridPosition(place.transform.childCount - 1, 0f);
+				if (p.Length > 3) obj.GetComponent<BgObjEvent>().upevent.Add(Handler(root, p[3]));
+				continue;
+			}
+			if (!closeups.TryGetValue(p[1], out place))
+			{
+				place = Obj(p[1], upscreen);
+				place.AddComponent<Up3DObj>();
+				place.AddComponent<Animator>().runtimeAnimatorController = controller;
+				closeups[p[1]] = place;
+			}
+			if (p.Length < 3) continue;
+			var up = Obj(p[2], place);
+			up.layer = Stage3DLayer;
+			up.AddComponent<BoxCollider>().size = new Vector3(0.8f, 0.8f, 0.8f);
+			up.AddComponent<Animator>().runtimeAnimatorController = controller;
+			up.transform.localPosition = GridPosition(place.transform.childCount - 1, 0f);
+			var upevent = up.AddComponent<Up3DObjEvent>();
+			upevent.eventtag = p[2];
+			if (p.Length > 3) upevent.upevent.Add(Handler(root, p[3]));
+		}
+
+		var door = manager.transform.Find("BgObjManager/05/脱出ドア").gameObject;
+		door.AddComponent<Animator>().runtimeAnimatorController = controller;
+		door.AddComponent<AddEventDelegate>();
+		root.SetActive(true);
+	}
+
+	/// <summary>Objects of one view or close-up sit in a 3-wide grid, 1.2 units apart, inside the camera's view.</summary>
+	static Vector3 GridPosition(int index, float z)
+	{
+		return new Vector3(-1.2f + (index % 3) * 1.2f, 3f - (index / 3) * 1.2f, z);
+	}
+
+	/// <summary>Scene wiring: "Component.Method" on the stage (Stage = its manager), "#TAG" runs CommonMethod's table.</summary>
+	static EventDelegate Handler(GameObject root, string spec)
+	{
+		if (spec.StartsWith("#"))
+		{
+			string tag = spec.Substring(1);
+			return new EventDelegate(() => root.GetComponentInChildren<CommonMethod>(true).ExecutionEvent(tag));
+		}
+		string[] parts = spec.Split('.');
+		MonoBehaviour target = parts[0] == "Stage" ? root.GetComponent<BaseGameManager>()
+			: root.GetComponentsInChildren<MonoBehaviour>(true).First(c => c.GetType().Name == parts[0]);
+		return new EventDelegate(target, parts[1]);
+	}
+	#endregion
+
+	#region host's reach into the running game (what a player's finger or eye would do)
+	public static BaseGameManager Manager { get { return BaseGameManager.Instance; } }
+	public static UIManager UI { get { return Manager.GetUIManager; } }
+
+	/// <summary>Steps until the active scene is loaded, its manager set up and the fade done.</summary>
+	public static bool WaitStage(string scene)
+	{
+		return UnityHost.StepUntil(() => SceneManager.GetActiveScene().name == scene && Manager != null
+			&& Manager.IsInit && !CameraFade.IsActive, 60f);
+	}
+
+	public static void TapWorld(Camera camera, Vector3 world)
+	{
+		UnityHost.Tap(camera.WorldToScreenPoint(world));
+	}
+
+	/// <summary>Taps a room object through the stage camera, as a finger would.</summary>
+	public static void TapBg(string view, string eventtag)
+	{
+		var obj = Manager.GetBgObj.GetBgObjEvent(view, eventtag);
+		TapWorld(Manager.transform.Find("CameraController/StageCamera").GetComponent<Camera>(), obj.transform.position);
+	}
+
+	/// <summary>Taps an object in the open close-up through the sub camera.</summary>
+	public static void TapUp(string closeup, string eventtag)
+	{
+		var obj = Manager.GetUpScreen.GetUpObjEvent(closeup, eventtag);
+		TapWorld(Manager.transform.Find("CameraController/SubCamera").GetComponent<Camera>(), obj.transform.position);
+	}
+
+	/// <summary>The right (or left) arrow of the bottom bar, as NGUI's click would call it.</summary>
+	public static void Arrow(bool right)
+	{
+		var bar = UI.ToolBar.Bottombar;
+		UI.ToolBar.OnArrow(right ? bar.RightArrow.CachedTransform : bar.LeftArrow.CachedTransform);
+	}
+	#endregion
+}
