@@ -55,7 +55,12 @@ public static class Scenes
 		order.Add("Result");
 		order.Add("UI");
 		UnityHost.SetBuildOrder(order.ToArray());
+		// A new process: the game's static state starts over as it would at launch.
+		typeof(AssetBundleData).GetProperty("IsLoaded").SetValue(null, false);
+		typeof(CameraFade).GetProperty("IsActive").SetValue(null, false);
 		CameraFade.IsFadeLock = false;
+		CameraFade.IsLoadingTextShow = false;
+		Session.AllDelete();
 	}
 
 	#region helpers
