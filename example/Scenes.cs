@@ -332,7 +332,7 @@ public static class Scenes
 		slot.transform.position = new Vector3(5000f, 5000f, 0f);
 		Set(items, "slotprefab", slot);
 
-		foreach (var line in lines.Where(l => !l.StartsWith("clip ")))
+		foreach (var line in lines.Where(l => !l.StartsWith("clip ") && !l.StartsWith("pad ")))
 		{
 			string[] p = line.Split(' ');
 			GameObject place;
@@ -364,10 +364,69 @@ public static class Scenes
 			if (p.Length > 3) upevent.upevent.Add(Handler(root, p[3]));
 		}
 
+		foreach (var line in lines.Where(l => l.StartsWith("pad ")))
+			Pad(closeups, controller, line.Split(' '));
+
 		var door = manager.transform.Find("BgObjManager/05/脱出ドア").gameObject;
 		door.AddComponent<Animator>().runtimeAnimatorController = controller;
 		door.AddComponent<AddEventDelegate>();
 		root.SetActive(true);
+	}
+
+	/// <summary>
+	/// "pad CLOSEUP TAG COMPONENT KEYS": a keypad-like component (Tenkey, Tablet, ElectricLight, ...) on the close-up's
+	/// object TAG ("-": its own child), with keys Key1..KeyN (KEYS a count) or the named keys (KEYS a comma list).
+	/// A key's press, release and drag-off run the component's methods that take the key (On*/Down*, Up*, Moved*);
+	/// the component's empty serialized lists get blank lamps, dial faces named after the keys, fonts and stops.
+	/// </summary>
+	static void Pad(Dictionary<string, GameObject> closeups, RuntimeAnimatorController controller, string[] p)
+	{
+		GameObject closeup = closeups[p[1]];
+		Transform holder = p[2] == "-" ? null : closeup.GetComponentsInChildren<Up3DObjEvent>(true).First(e => e.eventtag == p[2]).transform;
+		if (holder == null) holder = Obj(p[3], closeup).transform;
+		var pad = holder.gameObject.AddComponent(Type.GetType(p[3] + ", Assembly-CSharp"));
+		int count;
+		string[] names = int.TryParse(p[4], out count) ? Enumerable.Range(1, count).Select(i => "Key" + i).ToArray() : p[4].Split(',');
+		var keys = names.Select(name => PadObj(holder.gameObject, name, controller)).ToList();
+		var handlers = pad.GetType().GetMethods().Where(m => m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(Up3DObjEvent));
+		foreach (var key in keys)
+			foreach (var m in handlers)
+			{
+				var list = m.Name.StartsWith("Up") ? key.upevent : m.Name.StartsWith("Moved") ? key.movedevent : key.downevent;
+				var method = m;
+				var k = key;
+				list.Add(new EventDelegate(() => method.Invoke(pad, new object[] { k })));
+			}
+		var faces = names.Select(name => name.Replace("Key", "")).Where(name => name != "10")
+			.Select(name => { var face = Obj(name, holder.gameObject); return (Renderer)face.AddComponent<MeshRenderer>(); }).ToList();
+		for (var type = pad.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
+			foreach (var f in type.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+			{
+				var value = f.GetValue(pad) as System.Collections.ICollection;
+				if (f.FieldType == typeof(List<Up3DObjEvent>))
+					f.SetValue(pad, new List<Up3DObjEvent> { PadObj(holder.gameObject, "Red", controller), PadObj(holder.gameObject, "Green", controller) });
+				else if (f.FieldType == typeof(Up3DObjEvent)) f.SetValue(pad, PadObj(holder.gameObject, "Lamp", controller));
+				else if (f.FieldType == typeof(List<Renderer>)) f.SetValue(pad, faces);
+				else if (f.FieldType == typeof(List<Texture2D>)) f.SetValue(pad, Enumerable.Range(0, 12).Select(i => new Texture2D(1, 1) { name = "font" + i }).ToList());
+				else if (f.FieldType == typeof(List<GameObject>)) f.SetValue(pad, new List<GameObject> { Obj("Effect0", holder.gameObject), Obj("Effect1", holder.gameObject) });
+				else if (f.FieldType == typeof(Transform)) f.SetValue(pad, Obj("PushEffect", holder.gameObject).transform);
+				else if (f.FieldType == typeof(List<float>) && value.Count == 0) f.SetValue(pad, new List<float> { 0f, -0.5f, -1f });
+				else if (f.FieldType == typeof(List<SliderTab.Point>))
+					f.SetValue(pad, faces.Select(face => new SliderTab.Point { points = Enumerable.Range(0, 4).Select(i => Obj("Stop" + i, face.gameObject).transform).ToList() }).ToList());
+			}
+	}
+
+	static Up3DObjEvent PadObj(GameObject parent, string name, RuntimeAnimatorController controller)
+	{
+		var obj = Obj(name, parent);
+		obj.layer = Stage3DLayer;
+		obj.transform.localPosition = GridPosition(parent.transform.childCount - 1, -0.5f);
+		obj.AddComponent<BoxCollider>().size = new Vector3(0.5f, 0.5f, 0.5f);
+		obj.AddComponent<Animator>().runtimeAnimatorController = controller;
+		obj.AddComponent<MeshRenderer>();
+		var upevent = obj.AddComponent<Up3DObjEvent>();
+		upevent.eventtag = name;
+		return upevent;
 	}
 
 	/// <summary>Objects of one view or close-up sit in a 3-wide grid, 1.2 units apart, inside the camera's view.</summary>
