@@ -19,13 +19,13 @@ public static class Scenes
 	/// <summary>Stage tables beyond the shared room: stage number → lines (see StageTables).</summary>
 	public static readonly Dictionary<int, string[]> Stages = new Dictionary<int, string[]>();
 
+	/// <summary>The checkout this host was built from (for the servers' replacements under stubs/server).</summary>
 	public static string RepoRoot
 	{
 		get
 		{
-			var dir = new DirectoryInfo(AppContext.BaseDirectory);
-			while (dir != null && !Directory.Exists(Path.Combine(dir.FullName, "stubs", "server"))) dir = dir.Parent;
-			return dir != null ? dir.FullName : Directory.GetCurrentDirectory();
+			return Path.GetFullPath(typeof(Scenes).Assembly.GetCustomAttributes(typeof(System.Reflection.AssemblyMetadataAttribute), false)
+				.Cast<System.Reflection.AssemblyMetadataAttribute>().First(a => a.Key == "RepoRoot").Value);
 		}
 	}
 
@@ -94,21 +94,21 @@ public static class Scenes
 		return button;
 	}
 
-	/// <summary>Clips every animator shares: the door, keypads; stage tables add theirs (an end event each).</summary>
+	/// <summary>Clips every animator shares: the door, keypads; stage tables add theirs (an end event each; "clip STATE SECONDS N": N end events).</summary>
 	static RuntimeAnimatorController Controller(IEnumerable<string> stageclips)
 	{
 		var clips = new List<AnimationClip>
 		{
 			Clip("ドア開く", 1f, true), Clip("途中からドア開く", 0.5f, true), Clip("半開き", 0.5f, false),
 		};
-		clips.AddRange(stageclips.Select(line => line.Split(' ')).Select(p => Clip(p[1], float.Parse(p[2]), true)));
+		clips.AddRange(stageclips.Select(line => line.Split(' ')).Select(p => Clip(p[1], float.Parse(p[2]), true, p.Length > 3 ? int.Parse(p[3]) : 1)));
 		return new RuntimeAnimatorController(clips.ToArray());
 	}
 
-	static AnimationClip Clip(string name, float length, bool endevent)
+	static AnimationClip Clip(string name, float length, bool endevent, int events = 1)
 	{
 		var clip = new AnimationClip { name = name, length = length };
-		if (endevent) clip.AddEvent(new UnityEngine.AnimationEvent { time = length, functionName = "OnAnimationEvent" });
+		for (int i = 0; endevent && i < events; i++) clip.AddEvent(new UnityEngine.AnimationEvent { time = length, functionName = "OnAnimationEvent" });
 		return clip;
 	}
 
@@ -332,7 +332,7 @@ public static class Scenes
 		slot.transform.position = new Vector3(5000f, 5000f, 0f);
 		Set(items, "slotprefab", slot);
 
-		foreach (var line in lines.Where(l => !l.StartsWith("clip ") && !l.StartsWith("pad ")))
+		foreach (var line in lines.Where(l => l.StartsWith("bg ") || l.StartsWith("up ")))
 		{
 			string[] p = line.Split(' ');
 			GameObject place;
@@ -366,6 +366,21 @@ public static class Scenes
 
 		foreach (var line in lines.Where(l => l.StartsWith("pad ")))
 			Pad(closeups, controller, line.Split(' '));
+		// "comp PLACE TAG TYPE": a component TYPE on the view's or close-up's object TAG; "off PLACE TAG": it starts hidden.
+		foreach (var p in lines.Where(l => l.StartsWith("comp ") || l.StartsWith("off ")).Select(l => l.Split(' ')))
+		{
+			var obj = views.ContainsKey(p[1]) ? views[p[1]].transform.Find(p[2]).gameObject
+				: closeups[p[1]].GetComponentsInChildren<Up3DObjEvent>(true).First(e => e.eventtag == p[2]).gameObject;
+			if (p[0] == "off") obj.SetActive(false);
+			else obj.AddComponent(AppDomain.CurrentDomain.GetAssemblies().Select(x => x.GetType(p[3]) ?? x.GetType("UnityEngine." + p[3])).First(t => t != null));
+		}
+		// "field NAME": the manager's serialized field gets, by its type, a new hidden child NAME, a component on one, or a new value.
+		foreach (var name in lines.Where(l => l.StartsWith("field ")).Select(l => l.Substring(6)))
+		{
+			Type type = stagetype.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).FieldType;
+			GameObject child = typeof(UnityEngine.Object).IsAssignableFrom(type) ? Obj(name, root, false) : null;
+			Set(manager, name, child == null ? Activator.CreateInstance(type, true) : type == typeof(GameObject) ? child : (object)child.AddComponent(type));
+		}
 
 		var door = manager.transform.Find("BgObjManager/05/脱出ドア").gameObject;
 		door.AddComponent<Animator>().runtimeAnimatorController = controller;
@@ -375,14 +390,14 @@ public static class Scenes
 
 	/// <summary>
 	/// "pad CLOSEUP TAG COMPONENT KEYS": a keypad-like component (Tenkey, Tablet, ElectricLight, ...) on the close-up's
-	/// object TAG ("-": its own child), with keys Key1..KeyN (KEYS a count) or the named keys (KEYS a comma list).
+	/// object TAG ("-": its own child, CLOSEUP: the close-up itself), with keys Key1..KeyN (KEYS a count) or the named keys (KEYS a comma list).
 	/// A key's press, release and drag-off run the component's methods that take the key (On*/Down*, Up*, Moved*);
 	/// the component's empty serialized lists get blank lamps, dial faces named after the keys, fonts and stops.
 	/// </summary>
 	static void Pad(Dictionary<string, GameObject> closeups, RuntimeAnimatorController controller, string[] p)
 	{
 		GameObject closeup = closeups[p[1]];
-		Transform holder = p[2] == "-" ? null : closeup.GetComponentsInChildren<Up3DObjEvent>(true).First(e => e.eventtag == p[2]).transform;
+		Transform holder = p[2] == "-" ? null : p[2] == p[1] ? closeup.transform : closeup.GetComponentsInChildren<Up3DObjEvent>(true).First(e => e.eventtag == p[2]).transform;
 		if (holder == null) holder = Obj(p[3], closeup).transform;
 		var pad = holder.gameObject.AddComponent(Type.GetType(p[3] + ", Assembly-CSharp"));
 		int count;
