@@ -342,7 +342,8 @@ public static class Scenes
 				var obj = Obj(p[2], place);
 				Set(obj.AddComponent<BgObjEvent>(), "eventtag", p[2]);
 				obj.GetComponent<BoxCollider2D>().size = new Vector2(0.8f, 0.8f);
-				obj.transform.localPosition = GridPosition(place.transform.childCount - 1, 0f);
+				// Half a cell off the close-up grid, so the touch that opens a close-up lands on nothing in it.
+				obj.transform.localPosition = GridPosition(place.transform.childCount - 1, 0f) + new Vector3(0.6f, 0f, 0f);
 				if (p.Length > 3) obj.GetComponent<BgObjEvent>().upevent.Add(Handler(root, p[3]));
 				continue;
 			}

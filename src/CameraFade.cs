@@ -269,7 +269,7 @@ public class CameraFade : Singleton<CameraFade>
             diff = Time.timeSinceLevelLoad - starttime;
             var alpha = Mathf.Lerp(min, max, diff / interval);
             min = alpha;
-            loading_text.color.SetColor(alpha);
+            Alpha = alpha;
             yield return null;
         }
 

@@ -57,7 +57,7 @@ public class GameStage05 : BaseGameManager {
 		magcup = GetUpScreen.GetUpObj("マグカップ");
 		init_magcup = magcup.CacheTransform.localRotation;
 		magcup_torote = Quaternion.Euler(0f, -35f, 0f);
-		magcup.SetAnimationEvent(MagCupAnimationEnd);
+		GetUpScreen.GetUpObjEvent("マグカップ", "お湯無し").SetAnimationEvent(MagCupAnimationEnd);
 		hotwater = GetUpScreen.GetUpObjEvent("マグカップ", "お湯");
 		inhotwaters.Add(GetUpScreen.GetUpObjEvent("マグカップ", "注がれたお湯1"));
 		inhotwaters.Add(GetUpScreen.GetUpObjEvent("マグカップ", "注がれたお湯2"));

@@ -71,8 +71,8 @@ public class GameStage19 : BaseGameManager {
 	/// </summary>
 	public void OnGetShavedPencil () {
 
-		// Sharpening goes ahead if either the pencil or the sharpener flag is set in the session.
-		if (!Session.GetBoolean("鉛筆", false) && !Session.GetBoolean("鉛筆削り", false)) return;
+		// Sharpening needs both the pencil and the sharpener in the session.
+		if (!Session.GetBoolean("鉛筆", false) || !Session.GetBoolean("鉛筆削り", false)) return;
 
 		// Input stays locked from here until one frame after the sharpened pencil is shown in
 		// PencilCutAnimaEnd.

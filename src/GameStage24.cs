@@ -83,8 +83,8 @@ public class GameStage24 : BaseGameManager
 
     public void OnUpMugCup()
     {
-        // This returns only when neither item is held; holding either one is enough to go on.
-        if (!Session.GetBoolean("マグカップ") && !Session.GetBoolean("スポンジ"))
+        // Both the mug and the sponge must be held.
+        if (!Session.GetBoolean("マグカップ") || !Session.GetBoolean("スポンジ"))
             return;
 
         AudioController.Play("St24_Sponge");

@@ -54,6 +54,8 @@ public class GameStage25 : BaseGameManager
         {
             GetUpScreen.Show("時計");
         });
+        // The door runs the guarded ending instead of the base door opening.
+        GetCommonMethod.SetEvent("脱出ドア", EscapeDoorOpenEvent);
 
         // Backgrounds 01 to 08 each get a lights-off object; "d2" pads to two digits, so 1 gives
         // "01".

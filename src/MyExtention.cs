@@ -56,7 +56,9 @@ public static class MyExtention
 	{
 		if (iscolor)
 		{
-			widget.color = widget.color.SetColor(value ? 1f : 0f);
+			Color color = widget.color;
+			color.a = value ? 1f : 0f;
+			widget.color = color;
 			Collider2D coll = widget.GetComponent<Collider2D>();
 			if (coll != null) coll.enabled = value;
 		}
@@ -64,15 +66,6 @@ public static class MyExtention
 		{
 			widget.gameObject.SetActive(value);
 		}
-	}
-
-	/// <summary>
-	/// The colour with its alpha replaced (Color is a value: assign the result).
-	/// </summary>
-	public static Color SetColor(this Color self, float alpha)
-	{
-		self.a = alpha;
-		return self;
 	}
 	#endregion
 }

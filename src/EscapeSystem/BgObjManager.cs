@@ -309,10 +309,10 @@ namespace EscapeSystem
             for (int i = 0; i < grouplist.Count; i++)
             {
                 //場所指定のフラグ
-                bool flag = false;
+                bool flag = true;
 
-                // With an empty locationkey flag stays false, so the two-argument call with no
-                // location, and the one-argument form too, turn every group off.
+                // An empty locationkey matches every location, so the one-argument form shows the
+                // view with that tag.
                 if (!string.IsNullOrEmpty(locationkey))
                     flag = grouplist[i].Location == locationkey;
 

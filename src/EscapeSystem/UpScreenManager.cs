@@ -261,14 +261,13 @@ namespace EscapeSystem
             if (ToolBar != null)
             {
                 ToolBar.Bottombar.UpClose.SetActive(false, true);
-                ToolBar.Bottombar.IsArrowActive(UIBottombar.ArrowType.All, false);
                 ToolBar.JoyStickActive(upobj.upobjtype == Up3DObj.UpObjType.Item);
             }
         }
 
         /// <summary>
-        /// Back to the room: stage camera on, sub camera off, close button and joystick hidden,
-        /// arrows shown; then the all-close event with the tag that was on screen.
+        /// Back to the room: stage camera on, sub camera off, close button and joystick hidden;
+        /// then the all-close event with the tag that was on screen.
         /// </summary>
         void CloseScreen(string lasttag)
         {
@@ -281,7 +280,6 @@ namespace EscapeSystem
             if (ToolBar != null)
             {
                 ToolBar.Bottombar.UpClose.SetActive(false, false);
-                ToolBar.Bottombar.IsArrowActive(UIBottombar.ArrowType.All, true);
                 ToolBar.JoyStickActive(false);
             }
 

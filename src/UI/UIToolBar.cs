@@ -197,8 +197,8 @@ namespace UI
             {
                 case ArrowActionType.Normal:
                     {
-                        var arrowtype1 = normal ? UIBottombar.ArrowType.Right : UIBottombar.ArrowType.Left;
-                        var arrowtype2 = normal ? UIBottombar.ArrowType.Left  : UIBottombar.ArrowType.Right;
+                        var arrowtype1 = normal ? UIBottombar.ArrowType.Left  : UIBottombar.ArrowType.Right;
+                        var arrowtype2 = normal ? UIBottombar.ArrowType.Right : UIBottombar.ArrowType.Left;
                         bottombar.IsArrowActive(arrowtype1, true);
 
                         if (normal)
