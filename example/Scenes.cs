@@ -61,6 +61,7 @@ public static class Scenes
 		CameraFade.IsFadeLock = false;
 		CameraFade.IsLoadingTextShow = false;
 		Session.AllDelete();
+		AdManager.IsExclusion = false;
 	}
 
 	#region helpers

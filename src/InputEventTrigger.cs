@@ -145,7 +145,7 @@ public class InputEventTrigger : MonoBehaviour
 	private void DeviceTap2D()
 	{
 		// Skipped while the 2D camera is off or the background object reports IsColl.
-		if (!camera2d.IsActive )
+		if (!camera2d.IsActive || manager.GetBgObj.IsColl)
 			return;
 
 		int checklength = Input.touches.Length;

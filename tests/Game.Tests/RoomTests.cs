@@ -85,6 +85,7 @@ public class RoomTests
 		UnityHost.Step(10);
 		Touch(at, TouchPhase.Began);
 		Assert.Equal(2, down);
+		Assert.Empty(UnityHost.Exceptions);
 	}
 
 	[Fact]
@@ -208,18 +209,26 @@ public class RoomTests
 	}
 
 	[Fact]
-	public void StageCloseEventsKeepOrReopenTheCloseUp()
+	public void StageCloseEventsStepBackOrReopenInsteadOfClosing()
 	{
-		Scenes.Stages[22] = new[] { "bg 01 開ける", "up ミニテーブル 金庫正面 Stage.OnSafeFront", "up ミニテーブル 金庫" };
+		Scenes.Stages[22] = new[] { "bg 01 開ける", "up ミニテーブル 金庫正面 Stage.OnSafeFront", "up ミニテーブル 金庫", "up 月の鍵" };
 		var m = Load("Stage22");
-		UnityHost.SetField(m, "safe_camera", new Up3DObj.CameraData());
+		var safecamera = new Up3DObj.CameraData();
+		UnityHost.SetField(safecamera, "position", new Vector3(0f, 1f, -5f));
+		UnityHost.SetField(m, "safe_camera", safecamera);
 		var up = m.GetUpScreen;
 		var front = up.GetUpObjEvent("ミニテーブル", "金庫正面");
+		var subcamera = Cam("SubCamera").transform;
 		Scenes.TapBg("01", "ミニテーブル");
 		Scenes.TapUp("ミニテーブル", "金庫正面");
-		Assert.False(front.IsActive);
+		var safeview = subcamera.position;
+		up.Show("月の鍵");
+		Scenes.UI.ToolBar.OnUpClose();
+		Assert.True(up.GetUpObj("ミニテーブル").IsActive && !up.GetUpObj("月の鍵").IsActive && !front.IsActive);
+		Assert.Equal(safeview, subcamera.position);
 		Scenes.UI.ToolBar.OnUpClose();
 		Assert.True(up.GetUpObj("ミニテーブル").IsActive && front.IsActive);
+		Assert.NotEqual(safeview, subcamera.position);
 		Scenes.TapUp("ミニテーブル", "金庫正面");
 		up.AllClose();
 		Assert.True(up.GetUpObj("ミニテーブル").IsActive && front.IsActive);

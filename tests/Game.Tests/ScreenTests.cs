@@ -14,7 +14,7 @@ using Object = UnityEngine.Object;
 /// <summary>The in-game menu, stage clear, stage select, title, result and the camera fades, each from its scene.</summary>
 public class ScreenTests
 {
-	public ScreenTests() { Scenes.Setup(); AdManager.IsExclusion = false; }
+	public ScreenTests() { Scenes.Setup(); }
 
 	static string EmptyDir()
 	{
