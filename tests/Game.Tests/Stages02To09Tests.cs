@@ -1,8 +1,6 @@
-using System.Linq;
-using EscapeSystem;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
+using static StagePlay;
 
 /// <summary>Stages 02 to 09, each from its scene to the clear keys, and a wrong code on stage 04.</summary>
 public class Stages02To09Tests
@@ -74,29 +72,7 @@ public class Stages02To09Tests
 		};
 	}
 
-	static BaseGameManager M { get { return Scenes.Manager; } }
-
-	static void Load(int stage)
-	{
-		SceneManager.LoadScene("Stage" + stage.ToString("d2"));
-		Assert.True(Scenes.WaitStage("Stage" + stage.ToString("d2")));
-	}
-
-	/// <summary>Arrows until room view VIEW shows (then a tap on its object).</summary>
-	static void Go(string view)
-	{
-		for (int i = 0; i < 16 && !M.GetBgObj.GetBg("部屋", view).activeSelf; i++) Scenes.Arrow(i < 8);
-	}
-
-	static void Bg(string view, string tag)
-	{
-		Go(view);
-		Scenes.TapBg(view, tag);
-	}
-
-	static Animator Door { get { return M.GetBgObj.GetBgObjEvent("05", "脱出ドア").GetComponent<Animator>(); } }
-
-	static Up3DObjEvent UpObj(string closeup, string tag) { return M.GetUpScreen.GetUpObjEvent(closeup, tag); }
+	static Animator DoorAnim { get { return M.GetBgObj.GetBgObjEvent("05", "脱出ドア").GetComponent<Animator>(); } }
 
 	/// <summary>A tap in the open close-up, as the scene's wiring runs it (pads share the grid, so no ray).</summary>
 	static void Up(string closeup, string tag)
@@ -106,30 +82,7 @@ public class Stages02To09Tests
 		UnityHost.Step();
 	}
 
-	static void Press(string closeup, params int[] keys)
-	{
-		foreach (int key in keys)
-		{
-			var k = UpObj(closeup, "Key" + key);
-			k.ButtonDown();
-			k.ButtonUp();
-			UnityHost.Step();
-		}
-	}
-
 	static void Unlocked() { Assert.True(UnityHost.StepUntil(() => !M.GetUpScreen.IsColl, 5f)); }
-
-	static void Close() { for (int i = 0; i < 5 && M.GetUpScreen.IsActive; i++) Scenes.UI.ToolBar.OnUpClose(); }
-
-	static void Cleared(int stage)
-	{
-		Close();
-		Bg("05", "脱出ドア");
-		Assert.True(UnityHost.StepUntil(() => Scenes.UI.GetStageClear.IsClear, 5f));
-		Assert.Equal(1, PlayerPrefs.GetInt("ステージ" + stage + "_クリア"));
-		Assert.Equal(1, PlayerPrefs.GetInt("ステージ" + (stage + 1) + "_解放"));
-		Assert.Empty(UnityHost.Exceptions);
-	}
 
 	[Fact]
 	public void Stage02KnifeCutsTheKeyEgg()
@@ -142,7 +95,7 @@ public class Stages02To09Tests
 		Up("キッチン中央", "鍵入りの卵");
 		Assert.True(M.GetUpScreen.GetUpObj("鍵入り卵").IsActive);
 		Up("鍵入り卵", "卵");
-		Assert.True(Session.GetBoolean("鍵入り卵にナイフ") && Session.GetBoolean("ナイフ"));
+		Assert.True(Held("鍵入り卵にナイフ") && Held("ナイフ"));
 		Up("鍵入り卵", "卵");
 		Assert.Equal(new[] { "ナイフ", "月の鍵" }, M.GetItem.GetItemNames);
 		Cleared(2);
@@ -161,13 +114,13 @@ public class Stages02To09Tests
 		Up("人形の箱", "男の人形");
 		Assert.True(M.GetUpScreen.IsColl);
 		Unlocked();
-		Assert.False(UpObj("人形の箱", "ボルト").IsActive || Session.GetBoolean("レンチ"));
+		Assert.False(UpObj("人形の箱", "ボルト").IsActive || Held("レンチ"));
 		for (int i = 0; i < 12; i++) Up("人形の箱", i < 6 ? "女の人形" : "男の人形");
-		Assert.True(Session.GetBoolean("正解"));
+		Assert.True(Held("正解"));
 		Assert.True(M.GetBgObj.GetBgObjEvent("01", "扉が開いた箱").IsActive);
 		Unlocked();
 		Up("人形の箱", "月の鍵");
-		Assert.True(Session.GetBoolean("月の鍵"));
+		Assert.True(Held("月の鍵"));
 		Cleared(3);
 	}
 
@@ -192,7 +145,7 @@ public class Stages02To09Tests
 		Close();
 		Bg("05", "テンキー");
 		Press("St04テンキー", 1, 2, 1, 1, 2, 2, 10);
-		Assert.True(Session.GetBoolean("正解") && UpObj("St04テンキー", "テンキーの光(緑)").IsActive);
+		Assert.True(Held("正解") && UpObj("St04テンキー", "テンキーの光(緑)").IsActive);
 		Unlocked();
 		Cleared(4);
 	}
@@ -202,7 +155,7 @@ public class Stages02To09Tests
 	{
 		Load(4);
 		Bg("05", "脱出ドア");
-		Assert.Null(Door.GetState());
+		Assert.Null(DoorAnim.GetState());
 		Bg("05", "テンキー");
 		var red = UpObj("St04テンキー", "テンキーの光(赤)");
 		foreach (var code in new[] { new[] { 1, 2, 10 }, new[] { 1, 2, 1, 1, 2, 1, 10 } })
@@ -210,10 +163,10 @@ public class Stages02To09Tests
 			Press("St04テンキー", code);
 			Assert.True(red.IsActive);
 			UnityHost.StepSeconds(0.2f);
-			Assert.False(red.IsActive || Session.GetBoolean("正解"));
+			Assert.False(red.IsActive || Held("正解"));
 		}
 		Press("St04テンキー", 1, 2, 1, 1, 2, 2, 10);
-		Assert.True(Session.GetBoolean("正解"));
+		Assert.True(Held("正解"));
 		Assert.Empty(UnityHost.Exceptions);
 	}
 
@@ -226,23 +179,22 @@ public class Stages02To09Tests
 		Close();
 		Bg("03", "キッチン左");
 		Up("キッチン左", "St05やかん");
-		Assert.False(Session.GetBoolean("やかん"));
+		Assert.False(Held("やかん"));
 		Up("キッチン左", "St05コンロのスイッチ");
 		Unlocked();
-		Assert.True(Session.GetBoolean("お湯沸かした") && UpObj("キッチン左", "St05やかんの水蒸気").IsActive);
+		Assert.True(Held("お湯沸かした") && UpObj("キッチン左", "St05やかんの水蒸気").IsActive);
 		Up("キッチン左", "St05やかん");
 		Close();
 		M.GetItem.OnItem(M.GetItem.transform.Find("Grid/マグカップ").gameObject);
 		Up("マグカップ", "お湯無し");
 		Unlocked();
-		Assert.True(Session.GetBoolean("お湯注いだ") && UpObj("マグカップ", "注がれたお湯2").IsActive);
+		Assert.True(Held("お湯注いだ") && UpObj("マグカップ", "注がれたお湯2").IsActive);
 		Assert.Equal(new[] { "マグカップ" }, M.GetItem.GetItemNames);
 		Close();
 		Bg("05", "テンキー");
-		int[] dials = { 4, 0, 8, 8, 10 };
-		for (int key = 1; key <= 5; key++) Press("St05テンキー", Enumerable.Repeat(key, dials[key - 1]).ToArray());
+		Dials("St05テンキー", 4, 0, 8, 8, 10);
 		Press("St05テンキー", 10);
-		Assert.True(Session.GetBoolean("正解") && M.GetBgObj.GetBgObjEvent("05", "テンキー正解後").IsActive);
+		Assert.True(Held("正解") && M.GetBgObj.GetBgObjEvent("05", "テンキー正解後").IsActive);
 		Unlocked();
 		Cleared(5);
 	}
@@ -264,7 +216,7 @@ public class Stages02To09Tests
 		Close();
 		Bg("05", "テンキー");
 		Press("テンキー", 1, 0, 8, 1, 10);
-		Assert.True(Session.GetBoolean("正解"));
+		Assert.True(Held("正解"));
 		Unlocked();
 		Cleared(6);
 	}
@@ -278,11 +230,11 @@ public class Stages02To09Tests
 		Up("タブレット", "電源");
 		Assert.True(UpObj("タブレット", "テンキー").IsActive);
 		Press("タブレット", 7, 8, 9, 6, 5, 2);
-		Assert.False(Session.GetBoolean("正解"));
+		Assert.False(Held("正解"));
 		Unlocked();
 		Assert.True(UpObj("タブレット", "鍵").IsActive);
 		Up("タブレット", "鍵");
-		Assert.True(Session.GetBoolean("正解") && UpObj("タブレット", "ドアオープン").IsActive);
+		Assert.True(Held("正解") && UpObj("タブレット", "ドアオープン").IsActive);
 		Cleared(7);
 	}
 
@@ -300,7 +252,7 @@ public class Stages02To09Tests
 		Assert.False(M.GetBgObj.GetBgObjEvent("07", "壁のフィルムのアップ").IsActive);
 		Bg("05", "テンキー");
 		Press("テンキー", 8, 0, 6, 9, 10);
-		Assert.True(Session.GetBoolean("正解"));
+		Assert.True(Held("正解"));
 		Unlocked();
 		Cleared(8);
 	}
@@ -320,14 +272,11 @@ public class Stages02To09Tests
 			UpObj("電灯", cord).ButtonDown();
 			UnityHost.StepSeconds(0.4f);
 		}
-		Assert.True(Session.GetBoolean("正解") && !M.GetUpScreen.IsActive && M.GetBgObj.GetBgObjEvent("07", "状態3").IsActive);
+		Assert.True(Held("正解") && !M.GetUpScreen.IsActive && M.GetBgObj.GetBgObjEvent("07", "状態3").IsActive);
 		Go("05");
-		Assert.Equal("半開き", Door.GetState());
+		Assert.Equal("半開き", DoorAnim.GetState());
 		Scenes.TapBg("05", "脱出ドア");
-		Assert.Equal("途中からドア開く", Door.GetState());
-		Assert.True(UnityHost.StepUntil(() => Scenes.UI.GetStageClear.IsClear, 5f));
-		Assert.Equal(1, PlayerPrefs.GetInt("ステージ9_クリア"));
-		Assert.Equal(1, PlayerPrefs.GetInt("ステージ10_解放"));
-		Assert.Empty(UnityHost.Exceptions);
+		Assert.Equal("途中からドア開く", DoorAnim.GetState());
+		ClearKeys(9);
 	}
 }

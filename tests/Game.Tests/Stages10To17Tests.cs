@@ -1,8 +1,7 @@
-using System.Linq;
 using EscapeSystem;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
+using static StagePlay;
 
 /// <summary>Stages 10 to 17, each from its scene through its puzzle to the clear screen.</summary>
 public class Stages10To17Tests
@@ -46,43 +45,10 @@ public class Stages10To17Tests
 			"up 箱 月の鍵 Stage.OnGetKey", "up 箱 テンキー", "pad 箱 テンキー ToggleTenkey 7", "clip 開く 1", "up 月の鍵", "up ダイス", "up ボードゲーム" };
 	}
 
-	static T Load<T>(int n) where T : BaseGameManager
-	{
-		SceneManager.LoadScene("Stage" + n);
-		Assert.True(Scenes.WaitStage("Stage" + n));
-		return (T)Scenes.Manager;
-	}
-
-	static void Keys(string closeup, params int[] keys)
-	{
-		foreach (int key in keys) Scenes.TapUp(closeup, "Key" + key);
-	}
-
-	/// <summary>Turns dial i counts[i] times, then presses key 10.</summary>
-	static void Dials(string closeup, params int[] counts)
-	{
-		Keys(closeup, counts.SelectMany((count, i) => Enumerable.Repeat(i + 1, count)).Concat(new[] { 10 }).ToArray());
-	}
-
-	static bool Held(string item) { return Session.GetBoolean(item); }
-
-	/// <summary>Back in the room, to view 05, the door, its animation: the clear keys.</summary>
-	static void Door(int n)
-	{
-		UnityHost.StepSeconds(0.6f);
-		Scenes.Manager.GetUpScreen.AllClose();
-		for (int i = 0; i < 4; i++) Scenes.Arrow(true);
-		Scenes.TapBg("05", "脱出ドア");
-		Assert.True(UnityHost.StepUntil(() => Scenes.UI.GetStageClear.IsClear, 5f));
-		Assert.Equal(1, PlayerPrefs.GetInt("ステージ" + n + "_クリア"));
-		Assert.Equal(1, PlayerPrefs.GetInt("ステージ" + (n + 1) + "_解放"));
-		Assert.Empty(UnityHost.Exceptions);
-	}
-
 	[Fact]
 	public void Stage10StickerDialsDrawerMoonKey()
 	{
-		var m = Load<GameStage10>(10);
+		var m = (GameStage10)Load(10);
 		m.OnGetSticker();
 		m.OnWallFlower();
 		Assert.True(m.GetBgObj.GetBgObjEvent("02", "状態2").IsActive);
@@ -90,19 +56,20 @@ public class Stages10To17Tests
 		Scenes.TapUp("クローゼット", "引き出し");
 		Scenes.TapUp("クローゼットの引き出し", "上段引き出し");
 		Dials("St10テンキー", 1, 4, 5);
+		Press("St10テンキー", 10);
 		Assert.True(UnityHost.StepUntil(() => m.GetUpScreen.GetUpObj("クローゼットの引き出し").IsActive && !m.GetUpScreen.IsColl, 1f));
 		Assert.True(m.GetBgObj.GetBgObjEvent("06", "状態2").IsActive);
 		Scenes.TapUp("クローゼットの引き出し", "上段引き出し");
 		Assert.Equal("下引き出し上を引く", m.GetUpScreen.GetUpObj("クローゼットの引き出し").GetAnimator.GetState(1));
 		Scenes.TapUp("クローゼットの引き出し", "St10月の鍵");
 		Assert.True(Held("月の鍵"));
-		Door(10);
+		Cleared(10);
 	}
 
 	[Fact]
 	public void Stage11CartridgePrintPhotoStandToggles()
 	{
-		var m = Load<GameStage11>(11);
+		var m = (GameStage11)Load(11);
 		m.OnGetCartridge();
 		m.OnUpScreen("テーブルの俯瞰");
 		Scenes.TapUp("テーブルの俯瞰", "プリンター");
@@ -115,29 +82,29 @@ public class Stages10To17Tests
 		Assert.False(Held("写真"));
 		Assert.True(Held("写真立て"));
 		m.OnTenkey();
-		Keys("テンキー", 2, 4, 5);
+		Press("テンキー", 2, 4, 5);
 		Assert.True(Held("正解"));
-		Door(11);
+		Cleared(11);
 	}
 
 	[Fact]
 	public void Stage12TabletPowerCode()
 	{
-		var m = Load<GameStage12>(12);
+		var m = (GameStage12)Load(12);
 		m.OnUpScreen("ソファ");
 		Scenes.TapUp("ソファ", "タブレット");
 		m.OnTabletPowerOn();
 		Assert.True(m.GetUpScreen.GetUpObjEvent("タブレット", "見取り図").IsActive);
 		m.OnTenkey();
-		Keys("St12テンキー", 4, 2, 3, 1, 10);
+		Press("St12テンキー", 4, 2, 3, 1, 10);
 		Assert.True(Held("正解"));
-		Door(12);
+		Cleared(12);
 	}
 
 	[Fact]
 	public void Stage13ClothesInOrderCdPcDials()
 	{
-		var m = Load<GameStage13>(13);
+		var m = (GameStage13)Load(13);
 		m.OnUpScreen("クローゼットの扉");
 		Scenes.TapUp("クローゼットの扉", "ドレス");
 		UnityHost.StepSeconds(0.5f);
@@ -154,14 +121,15 @@ public class Stages10To17Tests
 		Assert.True(m.GetUpScreen.GetUpObjEvent("PC", "ディスプレイ").IsActive);
 		m.OnTenkey();
 		Dials("テンキー", 2, 0, 1, 3);
+		Press("テンキー", 10);
 		Assert.True(Held("正解"));
-		Door(13);
+		Cleared(13);
 	}
 
 	[Fact]
 	public void Stage14BottleDriverClearBoxMoonKey()
 	{
-		var m = Load<GameStage14>(14);
+		var m = (GameStage14)Load(14);
 		m.OnGetDriverHandle();
 		m.OnGetOpener();
 		m.OnGetBottle();
@@ -175,13 +143,13 @@ public class Stages10To17Tests
 		Assert.False(m.GetBgObj.GetBgObjEvent("07", "クリアボックス").IsActive);
 		Scenes.TapUp("テーブルの俯瞰", "月の鍵");
 		Assert.True(Held("月の鍵"));
-		Door(14);
+		Cleared(14);
 	}
 
 	[Fact]
 	public void Stage15FaucetCaseFreezerIceKey()
 	{
-		var m = Load<GameStage15>(15);
+		var m = (GameStage15)Load(15);
 		m.OnGetFaucet();
 		m.OnFaucetPoint();
 		m.OnGetEmptyCase();
@@ -197,13 +165,13 @@ public class Stages10To17Tests
 		Scenes.TapUp("冷蔵庫", "氷入りケース");
 		m.OnGetIceKey();
 		Assert.True(Held("氷の鍵"));
-		Door(15);
+		Cleared(15);
 	}
 
 	[Fact]
 	public void Stage16DishesOnMatsWrongOneComesBackThenDials()
 	{
-		var m = Load<GameStage16>(16);
+		var m = (GameStage16)Load(16);
 		m.OnGetHeartDish();
 		m.OnGetSpadeDish();
 		m.OnGetCloverDish();
@@ -226,25 +194,26 @@ public class Stages10To17Tests
 		Assert.True(m.GetBgObj.GetBgObjEvent("07", "テーブルセット").IsActive);
 		m.OnTenkey();
 		Dials("テンキー", 0, 2, 3, 1);
+		Press("テンキー", 10);
 		Assert.True(Held("正解"));
-		Door(16);
+		Cleared(16);
 	}
 
 	[Fact]
 	public void Stage17TogglesOpenBoxesMoonKey()
 	{
-		var m = Load<GameStage17>(17);
+		var m = (GameStage17)Load(17);
 		m.OnGetKey();
 		Assert.False(Held("月の鍵"));
 		m.OnUpScreen("ミニテーブル");
 		Scenes.TapUp("ミニテーブル", "箱");
 		Assert.True(UnityHost.StepUntil(() => !m.GetUpScreen.IsColl, 1f));
-		Keys("箱", 1, 3, 5, 6);
+		Press("箱", 1, 3, 5, 6);
 		Assert.True(Held("正解"));
 		Assert.True(UnityHost.StepUntil(() => m.GetBgObj.GetBgObjEvent("01", "箱(鍵有り)").IsActive && !m.GetUpScreen.IsColl, 3f));
 		Scenes.TapUp("箱", "月の鍵");
 		Assert.True(Held("月の鍵"));
 		Assert.True(m.GetBgObj.GetBgObjEvent("01", "箱(鍵無し)").IsActive);
-		Door(17);
+		Cleared(17);
 	}
 }

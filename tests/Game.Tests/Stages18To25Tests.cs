@@ -1,8 +1,8 @@
 using System.Linq;
-using EscapeSystem;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static StagePlay;
 
 /// <summary>Stages 18 to 25 from their scenes to the clear keys (25: the ending and "Result"), and what the code refuses.</summary>
 public class Stages18To25Tests
@@ -41,43 +41,6 @@ public class Stages18To25Tests
 			"clip スイッチON 0.5", "field flower", "field edobj" }).ToArray();
 	}
 
-	static T Load<T>(int stage) where T : BaseGameManager
-	{
-		SceneManager.LoadScene("Stage" + stage);
-		Assert.True(Scenes.WaitStage("Stage" + stage));
-		return (T)Scenes.Manager;
-	}
-
-	static Up3DObjEvent Up(string closeup, string tag) { return Scenes.Manager.GetUpScreen.GetUpObjEvent(closeup, tag); }
-
-	static void Press(string closeup, params int[] keys)
-	{
-		foreach (int k in keys) { var key = Up(closeup, "Key" + k); key.ButtonDown(); key.ButtonUp(); }
-	}
-
-	/// <summary>Key i+1 is released counts[i] times (each release turns its dial one step).</summary>
-	static void Dials(string closeup, params int[] counts)
-	{
-		for (int i = 0; i < counts.Length; i++) Press(closeup, Enumerable.Repeat(i + 1, counts[i]).ToArray());
-	}
-
-	static bool Held(string item) { return Session.GetBoolean(item); }
-
-	/// <summary>Back in the room, view 05, the door tapped: the stage's clear panel and keys.</summary>
-	static void Door(int stage)
-	{
-		UnityHost.StepSeconds(1f);
-		Scenes.Manager.GetUpScreen.AllClose();
-		UnityHost.Step(2);
-		for (int i = 0; i < 4; i++) Scenes.Arrow(true);
-		Scenes.TapBg("05", "脱出ドア");
-		if (stage == 25) return;
-		Assert.True(UnityHost.StepUntil(() => Scenes.UI.GetStageClear.IsClear, 5f));
-		Assert.Equal(1, PlayerPrefs.GetInt("ステージ" + stage + "_クリア"));
-		Assert.Equal(1, PlayerPrefs.GetInt("ステージ" + (stage + 1) + "_解放"));
-		Assert.Empty(UnityHost.Exceptions);
-	}
-
 	[Fact]
 	public void Stage18CansKeyDrawerPiggyCoinBoltsGaugeToClear()
 	{
@@ -88,9 +51,9 @@ public class Stages18To25Tests
 		var st = (GameStage18)Scenes.Manager;
 		Scenes.Manager.GetUpScreen.Show("冷蔵庫");
 		for (int i = 0; i < 4; i++) { st.OnCan(); UnityHost.StepSeconds(1.2f); }
-		Assert.False(Up("冷蔵庫", "缶").GetColl.enabled);
+		Assert.False(UpObj("冷蔵庫", "缶").GetColl.enabled);
 		st.OnGetKey();
-		var drawer = Up("キッチン中央", "下段引き出し");
+		var drawer = UpObj("キッチン中央", "下段引き出し");
 		drawer.ButtonUp();
 		Assert.True(Held("鍵開けた"));
 		Assert.False(Held("鍵"));
@@ -107,19 +70,19 @@ public class Stages18To25Tests
 		UnityHost.StepSeconds(0.6f);
 		st.OnBottomBolt();
 		UnityHost.StepSeconds(0.6f);
-		Assert.False(Up("指紋認証機", "ケース").IsActive);
+		Assert.False(UpObj("指紋認証機", "ケース").IsActive);
 		Assert.False(Held("正解"));
 		st.OnFingerprintDown();
 		UnityHost.StepSeconds(0.6f);
 		Assert.True(Held("正解"));
-		Assert.True(Up("指紋認証機", "認証OK").IsActive);
-		Door(18);
+		Assert.True(UpObj("指紋認証機", "認証OK").IsActive);
+		Cleared(18);
 	}
 
 	[Fact]
 	public void Stage19PencilSharpenedMemoCodeToClear()
 	{
-		var st = Load<GameStage19>(19);
+		var st = (GameStage19)Load(19);
 		st.OnGetPencil();
 		st.OnGetPencilCut();
 		st.OnGetShavedPencil();
@@ -127,19 +90,19 @@ public class Stages18To25Tests
 		Assert.True(Held("削った鉛筆"));
 		Assert.False(Held("鉛筆") || Held("鉛筆削り"));
 		st.OnUpMemo();
-		Assert.True(Up("メモ", "ヒント").IsActive && Up("ミニテーブル", "ヒント").IsActive);
+		Assert.True(UpObj("メモ", "ヒント").IsActive && UpObj("ミニテーブル", "ヒント").IsActive);
 		st.OnTenkey();
 		Press("テンキー", 1, 9, 10);
 		Assert.False(Held("正解"));
 		Press("テンキー", 1, 9, 0, 10);
 		Assert.True(Held("正解"));
-		Door(19);
+		Cleared(19);
 	}
 
 	[Fact]
 	public void Stage19PencilAloneIsNotSharpened()
 	{
-		var st = Load<GameStage19>(19);
+		var st = (GameStage19)Load(19);
 		st.OnGetPencil();
 		st.OnGetShavedPencil();
 		UnityHost.StepSeconds(1f);
@@ -152,7 +115,7 @@ public class Stages18To25Tests
 	[Fact]
 	public void Stage20RoofChestSliderToClear()
 	{
-		var st = Load<GameStage20>(20);
+		var st = (GameStage20)Load(20);
 		st.OnGetShelf();
 		Assert.False(Held("ミニタンス"));
 		st.OnRoof();
@@ -164,13 +127,13 @@ public class Stages18To25Tests
 		Dials("スライダー", 2, 1, 3, 0);
 		Press("スライダー", 10);
 		Assert.True(Held("正解"));
-		Door(20);
+		Cleared(20);
 	}
 
 	[Fact]
 	public void Stage21BatteryToysStandKeyToClear()
 	{
-		var st = Load<GameStage21>(21);
+		var st = (GameStage21)Load(21);
 		st.OnGetBattery();
 		Scenes.Manager.GetUpScreen.Show("テーブルの俯瞰");
 		st.OnSetBattery();
@@ -183,20 +146,20 @@ public class Stages18To25Tests
 		st.OnLeftStand();
 		Assert.True(Held("正解"));
 		UnityHost.StepSeconds(1f);
-		Assert.True(Up("テーブルの俯瞰", "月の鍵").IsColl);
+		Assert.True(UpObj("テーブルの俯瞰", "月の鍵").IsColl);
 		st.OnGetKey();
-		Door(21);
+		Cleared(21);
 		Assert.False(Held("月の鍵"));
 	}
 
 	[Fact]
 	public void Stage22DialSafeKeyToClear()
 	{
-		var st = Load<GameStage22>(22);
+		var st = (GameStage22)Load(22);
 		st.OnGetDial();
 		Scenes.Manager.GetUpScreen.Show("ミニテーブル");
 		st.OnSafe();
-		Assert.True(Up("ミニテーブル", "ダイヤル").IsActive);
+		Assert.True(UpObj("ミニテーブル", "ダイヤル").IsActive);
 		int[] turns = { 1, 7, 5, 3 };
 		for (int d = 0; d < 4; d++)
 			for (int i = 0; i < turns[d]; i++)
@@ -207,13 +170,13 @@ public class Stages18To25Tests
 		Assert.True(Held("正解"));
 		UnityHost.StepSeconds(1f);
 		st.OnGetKey();
-		Door(22);
+		Cleared(22);
 	}
 
 	[Fact]
 	public void Stage23BottleHumidifierCodeToClear()
 	{
-		var st = Load<GameStage23>(23);
+		var st = (GameStage23)Load(23);
 		st.OnGetWaterBottle();
 		st.OnWaterSupply();
 		Assert.True(Scenes.Manager.GetBgObj.GetBgObjEvent("02", "結露").IsActive);
@@ -221,13 +184,13 @@ public class Stages18To25Tests
 		Dials("テンキー", 1, 6, 0, 4, 5);
 		Press("テンキー", 10);
 		Assert.True(Held("正解"));
-		Door(23);
+		Cleared(23);
 	}
 
 	[Fact]
 	public void Stage24CleanMugBoxCodeRabbitToClear()
 	{
-		var st = Load<GameStage24>(24);
+		var st = (GameStage24)Load(24);
 		st.OnGetMugCup();
 		st.OnGetSponge();
 		st.OnUpMugCup();
@@ -236,22 +199,23 @@ public class Stages18To25Tests
 		Dials("箱", 8, 1);
 		Assert.True(Held("正解"));
 		UnityHost.StepSeconds(1f);
-		Assert.True(Up("箱", "鍵").IsColl);
+		Assert.True(UpObj("箱", "鍵").IsColl);
 		st.OnGetKey();
 		st.OnRabbit();
 		st.OnUpRabbit();
-		Door(24);
+		UnityHost.StepSeconds(1f);
+		Cleared(24);
 	}
 
 	[Fact]
 	public void Stage25ClockPlanetariumCodeEndingToResult()
 	{
-		var st = Load<GameStage25>(25);
+		var st = (GameStage25)Load(25);
 		Scenes.TapBg("07", "時計");
 		for (int i = 0; i < 9; i++) { st.OnShortNeedle(); UnityHost.StepSeconds(0.3f); }
 		st.NeedlesCheck();
 		UnityHost.StepSeconds(1.5f);
-		Assert.False(Up("プラネタリウム", "蓋").IsActive);
+		Assert.False(UpObj("プラネタリウム", "蓋").IsActive);
 		st.OnPlanetaliumSwitch();
 		UnityHost.StepSeconds(1.5f);
 		Assert.True(Scenes.Manager.GetBgObj.GetBgObjEvent("05", "電気OFF").IsActive);
@@ -259,7 +223,7 @@ public class Stages18To25Tests
 		Dials("テンキー", 11, 4, 4, 8, 5, 1, 7, 10, 3);
 		Press("テンキー", 10);
 		Assert.True(Held("正解"));
-		Door(25);
+		Door();
 		Assert.Equal(1, PlayerPrefs.GetInt("ステージ25_クリア"));
 		Assert.Contains(ActTransmission.Sent, p => p.key == "clearstage" && p.value == 25);
 		Assert.True(UnityHost.GetField<GameObject>(st, "edobj").activeSelf);
@@ -274,18 +238,18 @@ public class Stages18To25Tests
 	[Fact]
 	public void Stage25DoorAndWrongClockDoNothingBeforeThePuzzle()
 	{
-		var st = Load<GameStage25>(25);
-		Door(25);
+		var st = (GameStage25)Load(25);
+		Door();
 		UnityHost.StepSeconds(2f);
 		Assert.Equal(0, PlayerPrefs.GetInt("ステージ25_クリア"));
 		Assert.False(Scenes.UI.GetStageClear.IsClear);
 		Assert.False(UnityHost.GetField<GameObject>(st, "edobj").activeSelf);
 		st.OnLongNeedle();
 		st.NeedlesCheck();
-		Assert.True(Up("時計", "時計テンキーの光(赤)").IsActive);
+		Assert.True(UpObj("時計", "時計テンキーの光(赤)").IsActive);
 		UnityHost.StepSeconds(1f);
-		Assert.True(Up("プラネタリウム", "蓋").IsActive);
-		Assert.False(Up("時計", "時計テンキーの光(赤)").IsActive);
+		Assert.True(UpObj("プラネタリウム", "蓋").IsActive);
+		Assert.False(UpObj("時計", "時計テンキーの光(赤)").IsActive);
 		Assert.Empty(UnityHost.Exceptions);
 	}
 }
