@@ -95,6 +95,15 @@ public static class Scenes
 		return button;
 	}
 
+	/// <summary>A toolbar control at an edge of the UI camera's view (x from its left side, top or bottom row), tappable on the UI layer.</summary>
+	static T Edge<T>(T widget, float x, bool top) where T : Component
+	{
+		widget.gameObject.layer = UILayer;
+		widget.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
+		widget.transform.position = new Vector3(997.5f + x, top ? 4.7f : -4.7f, 0f);
+		return widget;
+	}
+
 	/// <summary>Clips every animator shares: the door, keypads; stage tables add theirs (an end event each; "clip STATE SECONDS N": N end events).</summary>
 	static RuntimeAnimatorController Controller(IEnumerable<string> stageclips)
 	{
@@ -197,17 +206,17 @@ public static class Scenes
 		var toolbar = Add<UIToolBar>(root, "ToolBar");
 		var top = Add<UITopbar>(toolbar.gameObject, "Topbar");
 		Set(top, "stagenumber_label", Add<UILabel>(top.gameObject, "StageNumber"));
-		Set(top, "home_button", Button(top.gameObject, "Home"));
-		Set(top, "select_button", Button(top.gameObject, "Select"));
+		Set(top, "home_button", Edge(Button(top.gameObject, "Home"), 0f, true));
+		Set(top, "select_button", Edge(Button(top.gameObject, "Select"), 0.6f, true));
 		Set(top, "stagelabel_anchor", Add<UIAnchor>(top.gameObject, "StageLabelAnchor"));
 		Set(top, "bgname_label", Add<UILabel>(top.gameObject, "BgName"));
 		Set(top, "itembox_obj", Obj("ItemBox", top.gameObject));
 		var bottom = Add<UIBottombar>(toolbar.gameObject, "Bottombar");
 		bottom.gameObject.AddComponent<UIAnchor>();
-		Set(bottom, "left", Make(typeof(UIBottombar.ArrowObj), "_arrow", Add<UISprite>(bottom.gameObject, "Left")));
-		Set(bottom, "right", Make(typeof(UIBottombar.ArrowObj), "_arrow", Add<UISprite>(bottom.gameObject, "Right")));
-		Set(bottom, "upclose", Button(bottom.gameObject, "UpClose"));
-		Set(bottom, "bgupclose", Button(bottom.gameObject, "BgUpClose"));
+		Set(bottom, "left", Make(typeof(UIBottombar.ArrowObj), "_arrow", Edge(Add<UISprite>(bottom.gameObject, "Left"), 0f, false)));
+		Set(bottom, "right", Make(typeof(UIBottombar.ArrowObj), "_arrow", Edge(Add<UISprite>(bottom.gameObject, "Right"), 5f, false)));
+		Set(bottom, "upclose", Edge(Button(bottom.gameObject, "UpClose"), 2.5f, false));
+		Set(bottom, "bgupclose", Edge(Button(bottom.gameObject, "BgUpClose"), 3.2f, false));
 		var joystick = Add<UIJoyStick>(bottom.gameObject, "JoyStick");
 		Set(joystick, "joystick", Add<UISprite>(joystick.gameObject, "Stick"));
 		Set(joystick, "bgsprite", Add<UISprite>(joystick.gameObject, "Bg"));
@@ -244,8 +253,9 @@ public static class Scenes
 	#region Stage
 	/// <summary>
 	/// The room every stage shares. "bg VIEW TAG [HANDLER]": a touchable object in room view VIEW;
-	/// "up CLOSEUP [TAG [HANDLER]]": a close-up and a touchable object in it. HANDLER is Component.Method
-	/// on the stage (Stage.Method for the stage's manager) or #TAG for CommonMethod's table.
+	/// "up CLOSEUP [TAG [HANDLER [PRESS]]]": a close-up and a touchable object in it, HANDLER run on its release and PRESS
+	/// on its press ("-": none); "item CLOSEUP": an item's close-up. HANDLER is Component.Method on the stage
+	/// (Stage.Method for the stage's manager) or #TAG for CommonMethod's table.
 	/// </summary>
 	static readonly string[] Room =
 	{
@@ -333,7 +343,7 @@ public static class Scenes
 		slot.transform.position = new Vector3(5000f, 5000f, 0f);
 		Set(items, "slotprefab", slot);
 
-		foreach (var line in lines.Where(l => l.StartsWith("bg ") || l.StartsWith("up ")))
+		foreach (var line in lines.Where(l => l.StartsWith("bg ") || l.StartsWith("up ") || l.StartsWith("item ")))
 		{
 			string[] p = line.Split(' ');
 			GameObject place;
@@ -343,8 +353,7 @@ public static class Scenes
 				var obj = Obj(p[2], place);
 				Set(obj.AddComponent<BgObjEvent>(), "eventtag", p[2]);
 				obj.GetComponent<BoxCollider2D>().size = new Vector2(0.8f, 0.8f);
-				// Half a cell off the close-up grid, so the touch that opens a close-up lands on nothing in it.
-				obj.transform.localPosition = GridPosition(place.transform.childCount - 1, 0f) + new Vector3(0.6f, 0f, 0f);
+				obj.transform.localPosition = GridPosition(place.transform.childCount - 1, 0f);
 				if (p.Length > 3) obj.GetComponent<BgObjEvent>().upevent.Add(Handler(root, p[3]));
 				continue;
 			}
@@ -355,6 +364,7 @@ public static class Scenes
 				place.AddComponent<Animator>().runtimeAnimatorController = controller;
 				closeups[p[1]] = place;
 			}
+			if (p[0] == "item") place.GetComponent<Up3DObj>().upobjtype = Up3DObj.UpObjType.Item;
 			if (p.Length < 3) continue;
 			var up = Obj(p[2], place);
 			up.layer = Stage3DLayer;
@@ -363,17 +373,21 @@ public static class Scenes
 			up.transform.localPosition = GridPosition(place.transform.childCount - 1, 0f);
 			var upevent = up.AddComponent<Up3DObjEvent>();
 			upevent.eventtag = p[2];
-			if (p.Length > 3) upevent.upevent.Add(Handler(root, p[3]));
+			if (p.Length > 3 && p[3] != "-") upevent.upevent.Add(Handler(root, p[3]));
+			if (p.Length > 4) upevent.downevent.Add(Handler(root, p[4]));
 		}
 
 		foreach (var line in lines.Where(l => l.StartsWith("pad ")))
 			Pad(closeups, controller, line.Split(' '));
-		// "comp PLACE TAG TYPE": a component TYPE on the view's or close-up's object TAG; "off PLACE TAG": it starts hidden.
-		foreach (var p in lines.Where(l => l.StartsWith("comp ") || l.StartsWith("off ")).Select(l => l.Split(' ')))
+		// "comp PLACE TAG TYPE": a component TYPE on the view's or close-up's object TAG; "off PLACE TAG": it starts hidden;
+		// "lock PLACE TAG": it starts untappable (collider off); "child PLACE TAG NAME": a plain child object NAME under it.
+		foreach (var p in lines.Where(l => new[] { "comp ", "off ", "lock ", "child " }.Any(l.StartsWith)).Select(l => l.Split(' ')))
 		{
 			var obj = views.ContainsKey(p[1]) ? views[p[1]].transform.Find(p[2]).gameObject
 				: closeups[p[1]].GetComponentsInChildren<Up3DObjEvent>(true).First(e => e.eventtag == p[2]).gameObject;
 			if (p[0] == "off") obj.SetActive(false);
+			else if (p[0] == "lock") ((Behaviour)obj.GetComponent<Collider>() ?? obj.GetComponent<Collider2D>()).enabled = false;
+			else if (p[0] == "child") Obj(p[3], obj);
 			else obj.AddComponent(AppDomain.CurrentDomain.GetAssemblies().Select(x => x.GetType(p[3]) ?? x.GetType("UnityEngine." + p[3])).First(t => t != null));
 		}
 		// "field NAME": the manager's serialized field gets, by its type, a new hidden child NAME, a component on one, or a new value.
@@ -382,6 +396,19 @@ public static class Scenes
 			Type type = stagetype.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).FieldType;
 			GameObject child = typeof(UnityEngine.Object).IsAssignableFrom(type) ? Obj(name, root, false) : null;
 			Set(manager, name, child == null ? Activator.CreateInstance(type, true) : type == typeof(GameObject) ? child : (object)child.AddComponent(type));
+		}
+		// "anim NAME STATE SECONDS N HANDLER": the manager's object field NAME plays STATE when shown, a clip of SECONDS whose
+		// N events (evenly spread, the last at its end) reach HANDLER through the relay on that object.
+		foreach (var p in lines.Where(l => l.StartsWith("anim ")).Select(l => l.Split(' ')))
+		{
+			var obj = UnityHost.GetField<GameObject>(manager, p[1]);
+			float length = float.Parse(p[3]);
+			int count = int.Parse(p[4]);
+			var clip = new AnimationClip { name = p[2], length = length };
+			for (int i = 1; i <= count; i++) clip.AddEvent(new UnityEngine.AnimationEvent { time = length * i / count, functionName = "OnAnimationEvent" });
+			obj.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController(clip) { DefaultState = p[2] };
+			var relay = Handler(root, p[5]);
+			obj.AddComponent<AddEventDelegate>().AddEvent(() => relay.Execute());
 		}
 
 		var door = manager.transform.Find("BgObjManager/05/脱出ドア").gameObject;
@@ -404,7 +431,15 @@ public static class Scenes
 		var pad = holder.gameObject.AddComponent(Type.GetType(p[3] + ", Assembly-CSharp"));
 		int count;
 		string[] names = int.TryParse(p[4], out count) ? Enumerable.Range(1, count).Select(i => "Key" + i).ToArray() : p[4].Split(',');
-		var keys = names.Select(name => PadObj(holder.gameObject, name, controller)).ToList();
+		// Keys and lamps sit in rows of four below the close-up's own objects, so they cover none of them.
+		int slot = 0;
+		Func<string, Up3DObjEvent> padobj = name =>
+		{
+			var obj = PadObj(holder.gameObject, name, controller);
+			obj.transform.position = closeup.transform.position + new Vector3(-0.9f + (slot % 4) * 0.6f, -1.8f - (slot++ / 4) * 0.6f, -0.5f);
+			return obj;
+		};
+		var keys = names.Select(padobj).ToList();
 		var handlers = pad.GetType().GetMethods().Where(m => m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(Up3DObjEvent));
 		foreach (var key in keys)
 			foreach (var m in handlers)
@@ -421,8 +456,8 @@ public static class Scenes
 			{
 				var value = f.GetValue(pad) as System.Collections.ICollection;
 				if (f.FieldType == typeof(List<Up3DObjEvent>))
-					f.SetValue(pad, new List<Up3DObjEvent> { PadObj(holder.gameObject, "Red", controller), PadObj(holder.gameObject, "Green", controller) });
-				else if (f.FieldType == typeof(Up3DObjEvent)) f.SetValue(pad, PadObj(holder.gameObject, "Lamp", controller));
+					f.SetValue(pad, new List<Up3DObjEvent> { Off(padobj("Red")), Off(padobj("Green")) });
+				else if (f.FieldType == typeof(Up3DObjEvent)) f.SetValue(pad, Off(padobj("Lamp")));
 				else if (f.FieldType == typeof(List<Renderer>)) f.SetValue(pad, faces);
 				else if (f.FieldType == typeof(List<Texture2D>)) f.SetValue(pad, Enumerable.Range(0, 12).Select(i => new Texture2D(1, 1) { name = "font" + i }).ToList());
 				else if (f.FieldType == typeof(List<GameObject>)) f.SetValue(pad, new List<GameObject> { Obj("Effect0", holder.gameObject), Obj("Effect1", holder.gameObject) });
@@ -437,13 +472,19 @@ public static class Scenes
 	{
 		var obj = Obj(name, parent);
 		obj.layer = Stage3DLayer;
-		obj.transform.localPosition = GridPosition(parent.transform.childCount - 1, -0.5f);
 		obj.AddComponent<BoxCollider>().size = new Vector3(0.5f, 0.5f, 0.5f);
 		obj.AddComponent<Animator>().runtimeAnimatorController = controller;
 		obj.AddComponent<MeshRenderer>();
 		var upevent = obj.AddComponent<Up3DObjEvent>();
 		upevent.eventtag = name;
 		return upevent;
+	}
+
+	/// <summary>A lamp is dark until the code lights it.</summary>
+	static Up3DObjEvent Off(Up3DObjEvent lamp)
+	{
+		lamp.gameObject.SetActive(false);
+		return lamp;
 	}
 
 	/// <summary>Objects of one view or close-up sit in a 3-wide grid, 1.2 units apart, inside the camera's view.</summary>

@@ -4,8 +4,18 @@ using System.Collections.Generic;
 
 public static partial class StageTables
 {
-	public static readonly Dictionary<int, string[]> All = new Dictionary<int, string[]>
+	public static readonly Dictionary<int, string[]> All = Build();
+
+	static Dictionary<int, string[]> Build()
 	{
-		{ 1, new[] { "bg 01 月の鍵", "up ミニテーブル St01月の鍵 Stage.OnGetMoonKey", "up 月の鍵" } },
-	};
+		var all = new Dictionary<int, string[]>
+		{
+			{ 1, new[] { "bg 01 月の鍵", "up ミニテーブル St01月の鍵 Stage.OnGetMoonKey", "up 月の鍵" } },
+		};
+		Stages02To09(all);
+		Stages10To17(all);
+		Stages18To21(all);
+		Stages22To25(all);
+		return all;
+	}
 }

@@ -43,6 +43,7 @@ public class Tablet : MonoBehaviour {
     {
         // プッシュしたキーの初期化
         pushkeys.Clear();
+        pushedkey = null;
     }    
 
     // キーを押したときの処理.

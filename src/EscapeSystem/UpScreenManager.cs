@@ -35,6 +35,9 @@ namespace EscapeSystem
         /// </summary>
         List<string> opentags = new List<string>();
 
+        bool iscoll;
+        int showframe = -1;
+
         #endregion
 
         #region プロパティ値
@@ -43,9 +46,10 @@ namespace EscapeSystem
         public bool IsActive { get { return opentags.Count > 0; } }
 
         /// <summary>
-        /// Tap lock: while true, InputEventTrigger sends no 3D taps.
+        /// Tap lock: while true, InputEventTrigger sends no 3D taps. It also holds in the frame a
+        /// close-up was shown, so the touch that opened it does not tap into it.
         /// </summary>
-        public bool IsColl { get; set; }
+        public bool IsColl { get { return iscoll || Time.frameCount == showframe; } set { iscoll = value; } }
 
         string NowTag { get { return opentags.Count > 0 ? opentags[opentags.Count - 1] : null; } }
 
@@ -228,6 +232,7 @@ namespace EscapeSystem
         /// </summary>
         void ShowOpen(Up3DObj upobj)
         {
+            showframe = Time.frameCount;
             if (upobj.upobjtype == Up3DObj.UpObjType.Item)
                 upobj.LocalRotation = init_rotations[upobj.Name];
 

@@ -30,6 +30,8 @@ namespace UnityEngine
         public AnimationClip[] animationClips { get { return (AnimationClip[])clips.Clone(); } }
         // Host helper, NOT Unity API: a controller whose states are the given clips (state name = clip name).
         public RuntimeAnimatorController(params AnimationClip[] clips) { this.clips = clips ?? new AnimationClip[0]; }
+        // Host helper, NOT Unity API: the state an Animator plays when its object is enabled (none when null).
+        public string DefaultState;
         internal AnimationClip Find(string name)
         {
             foreach (AnimationClip c in clips) if (c != null && c.name == name) return c;
@@ -41,6 +43,8 @@ namespace UnityEngine
     // clip's events that the time reaches are sent once per play with SendMessage (DontRequireReceiver).
     // Simplifications: no loops and no blending; playing the state that already plays restarts it (Unity only
     // restarts it when a normalizedTime is given); an unknown state is kept by name and plays without events.
+    // As Unity does by default (keepAnimatorStateOnDisable false), disabling forgets every layer's state and enabling
+    // plays the controller's default state.
     public class Animator : Behaviour
     {
         sealed class LayerState
@@ -63,6 +67,12 @@ namespace UnityEngine
             s.fired = new bool[s.events.Length];
             for (int i = 0; i < s.events.Length; i++) s.fired[i] = s.events[i].time < s.time; // skipped by a later start
             layers[layer] = s;
+        }
+
+        internal override void EngineEnable(bool on)
+        {
+            layers.Clear();
+            if (on && runtimeAnimatorController != null && runtimeAnimatorController.DefaultState != null) Play(runtimeAnimatorController.DefaultState);
         }
 
         // Host face, NOT Unity API: the state last played on a layer (null if none) and its time in seconds.

@@ -17,6 +17,8 @@ namespace UnityEngine
 
         /// <summary>Engine hook (not Unity API): called once per frame after Update on enabled components of active objects.</summary>
         internal virtual void EngineUpdate() { }
+        /// <summary>Engine hook (not Unity API): a Behaviour that is not a MonoBehaviour became enabled-and-active (true) or not.</summary>
+        internal virtual void EngineEnable(bool on) { }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public Component GetComponent(Type type) { return go.GetComponent(type); }
