@@ -10,7 +10,7 @@ public static partial class StageTables
 	{
 		var all = new Dictionary<int, string[]>
 		{
-			{ 1, new[] { "bg 01 月の鍵", "up ミニテーブル St01月の鍵 Stage.OnGetMoonKey", "up 月の鍵" } },
+			{ 1, new[] { "bg 01 月の鍵", "up ミニテーブル St01月の鍵 Stage.OnGetMoonKey", "item 月の鍵" } },
 		};
 		Stages02To09(all);
 		Stages10To17(all);

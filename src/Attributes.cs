@@ -1,14 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// [Flags]列挙のインスペクター表示（マスク選択）. No effect at run time.
+/// Shows a [Flags] enum in the inspector as a mask selection. No effect at run time.
 /// </summary>
 public class EnumFlagsAttribute : PropertyAttribute
 {
 }
 
 /// <summary>
-/// インスペクターの範囲指定. No effect at run time.
+/// A range limit in the inspector. No effect at run time.
 /// </summary>
 public class MyRangeAttribute : PropertyAttribute
 {
@@ -23,7 +23,7 @@ public class MyRangeAttribute : PropertyAttribute
 }
 
 /// <summary>
-/// インスペクターのボタン: runs the named method (function) under the label name. No effect at run
+/// An inspector button: runs the named method (function) under the label name. No effect at run
 /// time.
 /// </summary>
 public class ButtonAttribute : PropertyAttribute

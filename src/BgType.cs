@@ -1,5 +1,5 @@
 /// <summary>
-/// 背景の場所. BgObjManager keys its views by these names (nameof).
+/// The background locations. BgObjManager keys its views by these names (nameof).
 /// </summary>
 public enum BgType
 {

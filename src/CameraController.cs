@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// カメラ関連マネージャー: the room (2D) camera and the close-up (3D) sub camera. The sub camera's
+/// Camera manager: the room (2D) camera and the close-up (3D) sub camera. The sub camera's
 /// home parent is this object's transform (stages hand it back there).
 /// </summary>
 public class CameraController : MonoBehaviour
@@ -27,7 +27,7 @@ public class CameraController : MonoBehaviour
 	public SubCamera GetSubCamera { get; private set; }
 
 	/// <summary>
-	/// 初期化. The sub camera stays off until a close-up turns it on.
+	/// Initialization. The sub camera stays off until a close-up turns it on.
 	/// </summary>
 	public void Init()
 	{

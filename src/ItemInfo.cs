@@ -1,5 +1,5 @@
 /// <summary>
-/// 取得アイテムの記録: the icon's sprite name and the item name.
+/// A record of a held item: the icon's sprite name and the item name.
 /// </summary>
 public class ItemInfo
 {
@@ -14,7 +14,7 @@ public class ItemInfo
 }
 
 /// <summary>
-/// アイテム画像名. Used as ToString() for ItemGet, so each name equals the sprite asset's name.
+/// Item image names. Used as ToString() for ItemGet, so each name equals the sprite asset's name.
 /// </summary>
 public enum ItemName
 {

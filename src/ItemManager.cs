@@ -4,7 +4,7 @@ using UnityEngine;
 using GameExtention;
 
 /// <summary>
-/// アイテム欄. Held items are slots of the UIGrid under this object, in pickup order, each built
+/// The item bar. Held items are slots of the UIGrid under this object, in pickup order, each built
 /// from the slot prefab and named after its item. The session flag under the item name marks that
 /// it is held; BaseGameManager clears every flag when the stage ends.
 /// </summary>
@@ -18,7 +18,7 @@ public class ItemManager : BaseObject
 	[SerializeField]
 	private GameObject slotprefab;
 
-	// 選択枠. Optional; it must not be a child of the grid, or Reposition lays it out as a slot.
+	// Selection frame. Optional; it must not be a child of the grid, or Reposition lays it out as a slot.
 	[SerializeField]
 	private GameObject selectframe;
 	#endregion
@@ -33,12 +33,12 @@ public class ItemManager : BaseObject
 	public List<string> GetItemNames { get { return items.Select(item => item.info.GetItemName).ToList(); } }
 
 	/// <summary>
-	/// 選択中のアイテム名. Empty while nothing is selected.
+	/// The selected item's name. Empty while nothing is selected.
 	/// </summary>
 	public string SelectItem { get; private set; }
 
 	/// <summary>
-	/// 初期化. Starts with no selection and the slot taps enabled.
+	/// Initialization. Starts with no selection and the slot taps enabled.
 	/// </summary>
 	public void Init(BaseGameManager _manager)
 	{
@@ -48,7 +48,7 @@ public class ItemManager : BaseObject
 	}
 
 	/// <summary>
-	/// アイテム取得. An item already held under this name keeps its slot and only changes its icon.
+	/// Item pickup. An item already held under this name keeps its slot and only changes its icon.
 	/// With isshow the new item becomes the selected one in the bar; the stages open its close-up
 	/// themselves.
 	/// </summary>
@@ -78,7 +78,7 @@ public class ItemManager : BaseObject
 	}
 
 	/// <summary>
-	/// アイテム使用. Each named item leaves the bar and is no longer held; a name not held only
+	/// Item use. Each named item leaves the bar and is no longer held; a name not held only
 	/// clears its flag.
 	/// </summary>
 	public void ItemUsed(params string[] itemnames)
@@ -104,7 +104,7 @@ public class ItemManager : BaseObject
 	}
 
 	/// <summary>
-	/// 使ったアイテムを枠に戻す. The item stays held and in its slot (stage 02 cuts three eggs with
+	/// Returns a used item to its slot. The item stays held and in its slot (stage 02 cuts three eggs with
 	/// the one knife, stage 08 places the film again); only its selection ends.
 	/// </summary>
 	public void ItemUsedToFrame(string itemname)
@@ -113,7 +113,7 @@ public class ItemManager : BaseObject
 	}
 
 	/// <summary>
-	/// アイテム欄のタップ可否. Applied to the colliders of every slot, present and future.
+	/// Whether the item slots take taps. Applied to the colliders of every slot, present and future.
 	/// </summary>
 	public void IsItemColl(bool iscoll)
 	{
@@ -122,7 +122,7 @@ public class ItemManager : BaseObject
 	}
 
 	/// <summary>
-	/// アイテム枠タップ（シーンの配線から呼ばれる）. Selects the item and opens its close-up.
+	/// Item slot tap (called by the scene's wiring). Selects the item and opens its close-up.
 	/// </summary>
 	public void OnItem(GameObject slot)
 	{

@@ -2,7 +2,7 @@ using UnityEngine;
 using GameExtention;
 
 /// <summary>
-/// 部屋用カメラ. IsActive is the camera object's own active state.
+/// The room camera. IsActive is the camera object's own active state.
 /// </summary>
 public class StageCamera : BaseNonMonoObject
 {
@@ -15,7 +15,7 @@ public class StageCamera : BaseNonMonoObject
 	}
 
 	/// <summary>
-	/// アップ時の演出を使うか. Held here; stage 08 turns it off to show the film over the wall view.
+	/// Whether the close-up effect is used. Held here; stage 08 turns it off to show the film over the wall view.
 	/// </summary>
 	public bool IsUpEffect { get; set; } = true;
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using GameExtention;
 
 /// <summary>
-/// アップ用カメラ. Parent, LocalPosition and LocalRotation are the camera transform's; stages pose it
+/// The close-up camera. Parent, LocalPosition and LocalRotation are the camera transform's; stages pose it
 /// in an object's space and hand it back to the CameraController's transform.
 /// </summary>
 public class SubCamera : BaseNonMonoObject

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// オブジェクトの移動・回転トゥイーン. Wraps the TweenPosition and TweenRotation on the object (added,
+/// Position and rotation tweens of an object. Wraps the TweenPosition and TweenRotation on the object (added,
 /// disabled, when missing).
 /// </summary>
 public class TweenObj
@@ -25,7 +25,7 @@ public class TweenObj
 	}
 
 	/// <summary>
-	/// 当たり判定. True until the stage clears it, usually once the object has moved aside; the
+	/// Tappable flag. True until the stage clears it, usually once the object has moved aside; the
 	/// object's collider, if it has one, follows it.
 	/// </summary>
 	public bool IsColl
@@ -40,7 +40,7 @@ public class TweenObj
 	}
 
 	/// <summary>
-	/// 移動トゥイーンの初期化: it starts from where the object is now and lasts duration seconds.
+	/// Sets up the position tween: it starts from where the object is now and lasts duration seconds.
 	/// </summary>
 	public void InitPosition(float duration)
 	{

@@ -7,7 +7,7 @@ using UI;
 namespace EscapeSystem
 {
     /// <summary>
-    /// The close-up (上段) screen. Each close-up is an Up3DObj under this object, tagged by its
+    /// The close-up screen. Each close-up is an Up3DObj under this object, tagged by its
     /// GameObject name and inactive while closed. Opening one turns the sub camera on at the
     /// close-up's camera pose and the stage camera off, and shows the bottom bar's close button.
     /// Show stacks: Close returns to the close-up that was open before.

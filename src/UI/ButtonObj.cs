@@ -4,7 +4,7 @@ using GameExtention;
 namespace UI
 {
 	/// <summary>
-	/// ボタン. Same API as UIBottombar.ArrowObj; sits on the button's object, whose UIWidget it
+	/// A button. Same API as UIBottombar.ArrowObj; sits on the button's object, whose UIWidget it
 	/// uses when no widget is set.
 	/// </summary>
 	public class ButtonObj : BaseObject
@@ -32,7 +32,7 @@ namespace UI
 		}
 
 		/// <summary>
-		/// ボタンに対する処理を変更できる. A null callback keeps the current event.
+		/// Changes what the button does. A null callback keeps the current event.
 		/// </summary>
 		public void SetEvent(EventDelegate.Callback callback)
 		{

@@ -1,7 +1,7 @@
 namespace UI
 {
 	/// <summary>
-	/// ツールバーの種類. Bit flags; All is both bars.
+	/// Toolbar kinds. Bit flags; All is both bars.
 	/// </summary>
 	[System.Flags]
 	public enum ToolBarType : int
@@ -12,7 +12,7 @@ namespace UI
 	}
 
 	/// <summary>
-	/// 矢印の動作: Normal stops at the ends, Loop wraps around.
+	/// Arrow behaviour: Normal stops at the ends, Loop wraps around.
 	/// </summary>
 	public enum ArrowActionType
 	{

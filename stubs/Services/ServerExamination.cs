@@ -6,7 +6,7 @@ public static class ServerExamination
     /// <summary>Host setting: when set, used before the environment variable.</summary>
     public static string Override { get; set; }
 
-    /// <summary>Override, else $HINT_SERVER_URL (e.g. "file:///work/main/stubs/server/"), else Constans.baseurl.</summary>
+    /// <summary>Override, else $HINT_SERVER_URL (e.g. the file:// URL of the checkout's stubs/server/), else Constans.baseurl.</summary>
     public static string BaseURL
     {
         get

@@ -54,7 +54,7 @@ public class RoomTests
 		var anim = m.GetUpScreen.GetUpObj("ソファ").GetAnimator;
 		m.GetUpScreen.IsColl = true;
 		Scenes.TapUp("ソファ", "左クッション");
-		Assert.Equal("左クッションリセット", anim.GetState(0));
+		Assert.Null(anim.GetState(0));
 		m.GetUpScreen.IsColl = false;
 		Scenes.TapUp("ソファ", "左クッション");
 		Assert.Equal("左クッション上げる", anim.GetState(0));
@@ -63,6 +63,21 @@ public class RoomTests
 		Touch(new Vector2(5f, 5f), TouchPhase.Moved);
 		Assert.Equal(1, moved);
 		Assert.Empty(UnityHost.Exceptions);
+	}
+
+	[Fact]
+	public void ATapThatOpensACloseUpDoesNotTapIntoIt()
+	{
+		var m = Load("Stage01");
+		m.GetBgObj.ActiveStage("03");
+		Scenes.TapBg("03", "キッチン左");
+		var closeup = m.GetUpScreen.GetUpObj("キッチン左");
+		Vector2 tapped = Cam("StageCamera").WorldToScreenPoint(m.GetBgObj.GetBgObjEvent("03", "キッチン左").transform.position);
+		Vector2 door = Cam("SubCamera").WorldToScreenPoint(m.GetUpScreen.GetUpObjEvent("キッチン左", "下左の扉").transform.position);
+		Assert.True(closeup.IsActive && tapped == door);
+		Assert.Null(closeup.GetAnimator.GetState(0));
+		Scenes.TapUp("キッチン左", "下左の扉");
+		Assert.Equal("左下の扉を開ける", closeup.GetAnimator.GetState(0));
 	}
 
 	[Fact]
@@ -136,23 +151,23 @@ public class RoomTests
 		Assert.Empty(UnityHost.Exceptions);
 	}
 
-	/// <summary>"VIEW BGTAG[>UPTAG] CLOSEUP UPTAG LAYER OPEN CLOSE [RESET]": how to open the close-up, the part, its states.</summary>
+	/// <summary>"VIEW BGTAG[>UPTAG] CLOSEUP UPTAG LAYER OPEN CLOSE": how to open the close-up, the part, its states (none when reopened).</summary>
 	static readonly string[] Toggles =
 	{
-		"01 ソファ ソファ 左クッション 0 左クッション上げる 逆再生 左クッションリセット",
-		"01 ソファ ソファ 右クッション 1 右クッション上げる 逆再生 左クッションリセット",
-		"03 キッチン左 キッチン左 下左の扉 0 左下の扉を開ける 左下の扉を閉じる リセット左下",
-		"03 キッチン中央 キッチン中央 上段引き出し 1 上段引き出し開ける 上段引き出し閉じる リセット上段",
-		"03 キッチン中央 キッチン中央 中段引き出し 2 中段引き出し開ける 中段引き出し閉じる リセット中段",
-		"03 キッチン中央 キッチン中央 下段引き出し 3 下段引き出し開ける 下段引き出し閉じる リセット下段",
-		"03 キッチン右 キッチン右 下右の扉 4 右下の扉開ける 右下の扉閉じる リセット右下",
-		"03 キッチン上 キッチン上 上左の扉 5 上左の扉を開ける 上左の扉を閉じる リセット左上",
-		"03 キッチン上 キッチン上 上右の扉 6 上右の扉を開ける 上右の扉を閉じる リセット右上",
-		"04 冷蔵庫 冷蔵庫 冷凍庫の扉 0 上の扉を開ける 逆再生 リセット",
+		"01 ソファ ソファ 左クッション 0 左クッション上げる 逆再生",
+		"01 ソファ ソファ 右クッション 1 右クッション上げる 逆再生",
+		"03 キッチン左 キッチン左 下左の扉 0 左下の扉を開ける 左下の扉を閉じる",
+		"03 キッチン中央 キッチン中央 上段引き出し 1 上段引き出し開ける 上段引き出し閉じる",
+		"03 キッチン中央 キッチン中央 中段引き出し 2 中段引き出し開ける 中段引き出し閉じる",
+		"03 キッチン中央 キッチン中央 下段引き出し 3 下段引き出し開ける 下段引き出し閉じる",
+		"03 キッチン右 キッチン右 下右の扉 4 右下の扉開ける 右下の扉閉じる",
+		"03 キッチン上 キッチン上 上左の扉 5 上左の扉を開ける 上左の扉を閉じる",
+		"03 キッチン上 キッチン上 上右の扉 6 上右の扉を開ける 上右の扉を閉じる",
+		"04 冷蔵庫 冷蔵庫 冷凍庫の扉 0 上の扉を開ける 逆再生",
 		"04 冷蔵庫 冷蔵庫 冷蔵庫の扉 1 下の扉を開ける 逆再生",
-		"06 クローゼット>扉 クローゼットの扉 扉の開閉 0 上扉を開ける 逆再生 リセット上扉",
-		"06 クローゼット>引き出し クローゼットの引き出し 上段引き出し 1 下引き出し上を引く 逆再生 リセット上引き出し",
-		"06 クローゼット>引き出し クローゼットの引き出し 下段引き出し 2 下引き出し下を引く 逆再生 リセット下引き出し",
+		"06 クローゼット>扉 クローゼットの扉 扉の開閉 0 上扉を開ける 逆再生",
+		"06 クローゼット>引き出し クローゼットの引き出し 上段引き出し 1 下引き出し上を引く 逆再生",
+		"06 クローゼット>引き出し クローゼットの引き出し 下段引き出し 2 下引き出し下を引く 逆再生",
 	};
 
 	[Fact]
@@ -188,7 +203,7 @@ public class RoomTests
 			Scenes.TapUp(p[2], p[3]);
 			up.AllClose();
 			open();
-			if (p.Length > 7) Assert.Equal(p[7], anim.GetState(layer));
+			Assert.Null(anim.GetState(layer));
 			Scenes.TapUp(p[2], p[3]);
 			Assert.Equal(p[5], anim.GetState(layer));
 			up.AllClose();
@@ -271,7 +286,7 @@ public class RoomTests
 		var anim = up.GetUpObj("ソファ").GetAnimator;
 		m.UpLockActive(true);
 		Scenes.TapUp("ソファ", "左クッション");
-		Assert.Equal("左クッションリセット", anim.GetState(0));
+		Assert.Null(anim.GetState(0));
 		Assert.False(Scenes.UI.ToolBar.Bottombar.IsActive || items.GetComponentInChildren<BoxCollider2D>().enabled);
 		m.UpLockActive(false);
 		Scenes.TapUp("ソファ", "左クッション");
@@ -285,7 +300,6 @@ public class RoomTests
 	{
 		var m = Load("Stage01");
 		var item = m.GetUpScreen.GetUpObj("月の鍵");
-		item.upobjtype = Up3DObj.UpObjType.Item;
 		Scenes.TapBg("01", "ミニテーブル");
 		Scenes.TapUp("ミニテーブル", "St01月の鍵");
 		var stick = Scenes.UI.ToolBar.Bottombar.JoyStick;
