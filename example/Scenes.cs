@@ -253,8 +253,8 @@ public static class Scenes
 	#region Stage
 	/// <summary>
 	/// The room every stage shares. "bg VIEW TAG [HANDLER]": a touchable object in room view VIEW;
-	/// "up CLOSEUP [TAG [HANDLER [PRESS]]]": a close-up and a touchable object in it, HANDLER run on its release and PRESS
-	/// on its press ("-": none); "item CLOSEUP": an item's close-up. HANDLER is Component.Method on the stage
+	/// "up CLOSEUP [TAG [HANDLER [PRESS]]]": a close-up and a touchable object in it (TAG "PARENT/TAG": under its object
+	/// PARENT), HANDLER run on its release and PRESS on its press ("-": none); "item CLOSEUP": an item's close-up. HANDLER is Component.Method on the stage
 	/// (Stage.Method for the stage's manager) or #TAG for CommonMethod's table.
 	/// </summary>
 	static readonly string[] Room =
@@ -366,13 +366,16 @@ public static class Scenes
 			}
 			if (p[0] == "item") place.GetComponent<Up3DObj>().upobjtype = Up3DObj.UpObjType.Item;
 			if (p.Length < 3) continue;
-			var up = Obj(p[2], place);
+			// "PARENT/TAG": the object sits under the close-up's object PARENT (still on the close-up's grid).
+			string[] path = p[2].Split('/');
+			var others = place.GetComponentsInChildren<Up3DObjEvent>(true);
+			var up = Obj(path[path.Length - 1], path.Length > 1 ? others.First(e => e.eventtag == path[0]).gameObject : place);
 			up.layer = Stage3DLayer;
 			up.AddComponent<BoxCollider>().size = new Vector3(0.8f, 0.8f, 0.8f);
 			up.AddComponent<Animator>().runtimeAnimatorController = controller;
-			up.transform.localPosition = GridPosition(place.transform.childCount - 1, 0f);
+			up.transform.position = place.transform.position + GridPosition(others.Length, 0f);
 			var upevent = up.AddComponent<Up3DObjEvent>();
-			upevent.eventtag = p[2];
+			upevent.eventtag = up.name;
 			if (p.Length > 3 && p[3] != "-") upevent.upevent.Add(Handler(root, p[3]));
 			if (p.Length > 4) upevent.downevent.Add(Handler(root, p[4]));
 		}

@@ -226,7 +226,6 @@ public class RoomTests
 	[Fact]
 	public void StageCloseEventsStepBackOrReopenInsteadOfClosing()
 	{
-		Scenes.Stages[22] = new[] { "bg 01 開ける", "up ミニテーブル 金庫正面 Stage.OnSafeFront", "up ミニテーブル 金庫", "up 月の鍵" };
 		var m = Load("Stage22");
 		var safecamera = new Up3DObj.CameraData();
 		UnityHost.SetField(safecamera, "position", new Vector3(0f, 1f, -5f));

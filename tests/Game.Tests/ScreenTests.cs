@@ -106,7 +106,6 @@ public class ScreenTests
 	[Fact]
 	public void StageClearSavesSendsShowsAndRetriesOrGoesNext()
 	{
-		Scenes.Stages[2] = new[] { "up キッチン中央 鍵入りの卵", "up 冷蔵庫 偽物の卵", "up テーブルの俯瞰 ナイフ", "up 偽物の卵A", "up 偽物の卵B", "up 鍵入り卵" };
 		foreach (var next in new[] { "Stage01", "Stage02" })
 		{
 			SceneManager.LoadScene("Stage01");
