@@ -254,8 +254,8 @@ public static class Scenes
 	/// <summary>
 	/// The room every stage shares. "bg VIEW TAG [HANDLER]": a touchable object in room view VIEW;
 	/// "up CLOSEUP [TAG [HANDLER [PRESS]]]": a close-up and a touchable object in it (TAG "PARENT/TAG": under its object
-	/// PARENT), HANDLER run on its release and PRESS on its press ("-": none); "item CLOSEUP": an item's close-up. HANDLER is Component.Method on the stage
-	/// (Stage.Method for the stage's manager) or #TAG for CommonMethod's table.
+	/// PARENT), HANDLER run on its release and PRESS on its press ("-": none); "item CLOSEUP": an item's close-up.
+	/// HANDLER is Component.Method on the stage (Stage.Method for the stage's manager) or #TAG for CommonMethod's table.
 	/// </summary>
 	static readonly string[] Room =
 	{
