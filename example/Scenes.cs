@@ -382,16 +382,24 @@ public static class Scenes
 
 		foreach (var line in lines.Where(l => l.StartsWith("pad ")))
 			Pad(closeups, controller, line.Split(' '));
-		// "comp PLACE TAG TYPE": a component TYPE on the view's or close-up's object TAG; "off PLACE TAG": it starts hidden;
-		// "lock PLACE TAG": it starts untappable (collider off); "child PLACE TAG NAME": a plain child object NAME under it.
-		foreach (var p in lines.Where(l => new[] { "comp ", "off ", "lock ", "child " }.Any(l.StartsWith)).Select(l => l.Split(' ')))
+		// "comp PLACE TAG TYPE [off]": a component TYPE on the view's or close-up's object TAG (a renderer: off, it starts
+		// switched off); "off PLACE TAG": it starts hidden;
+		// "lock PLACE TAG": it starts untappable (collider off); "child PLACE TAG NAME": a plain child object NAME under it;
+		// "behind PLACE TAG OVER": it sits behind the object OVER, which takes the taps on it while its collider is on.
+		Func<string, string, GameObject> find = (place, tag) => views.ContainsKey(place) ? views[place].transform.Find(tag).gameObject
+			: closeups[place].GetComponentsInChildren<Up3DObjEvent>(true).First(e => e.eventtag == tag).gameObject;
+		foreach (var p in lines.Where(l => new[] { "comp ", "off ", "lock ", "child ", "behind " }.Any(l.StartsWith)).Select(l => l.Split(' ')))
 		{
-			var obj = views.ContainsKey(p[1]) ? views[p[1]].transform.Find(p[2]).gameObject
-				: closeups[p[1]].GetComponentsInChildren<Up3DObjEvent>(true).First(e => e.eventtag == p[2]).gameObject;
+			var obj = find(p[1], p[2]);
 			if (p[0] == "off") obj.SetActive(false);
+			else if (p[0] == "behind") obj.transform.position = find(p[1], p[3]).transform.position + new Vector3(0f, 0f, 0.5f);
 			else if (p[0] == "lock") ((Behaviour)obj.GetComponent<Collider>() ?? obj.GetComponent<Collider2D>()).enabled = false;
 			else if (p[0] == "child") Obj(p[3], obj);
-			else obj.AddComponent(AppDomain.CurrentDomain.GetAssemblies().Select(x => x.GetType(p[3]) ?? x.GetType("UnityEngine." + p[3])).First(t => t != null));
+			else
+			{
+				var added = obj.AddComponent(AppDomain.CurrentDomain.GetAssemblies().Select(x => x.GetType(p[3]) ?? x.GetType("UnityEngine." + p[3])).First(t => t != null));
+				if (p.Length > 4) ((Renderer)added).enabled = false;
+			}
 		}
 		// "field NAME": the manager's serialized field gets, by its type, a new hidden child NAME, a component on one, or a new value.
 		foreach (var name in lines.Where(l => l.StartsWith("field ")).Select(l => l.Substring(6)))

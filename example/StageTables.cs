@@ -68,7 +68,7 @@ public static partial class StageTables
 		all[11] = new[] { "bg 04 写真立て Stage.OnGetPictureStand", "bg 05 テンキー Stage.OnTenkey", "up ゴミ箱の俯瞰 カートリッジ Stage.OnGetCartridge",
 			"up テーブルの俯瞰 プリンター Stage.OnPrinter", "clip 印刷開始1 1", "up テーブルの俯瞰 インク空", "up テーブルの俯瞰 インク有り",
 			"off テーブルの俯瞰 インク有り", "up テーブルの俯瞰 写真 Stage.OnGetPhoto", "item 写真立て", "up 写真立て プリント写真 Stage.OnPictureStand",
-			"comp 写真立て プリント写真 MeshRenderer", "up テンキー", "pad テンキー - ToggleTenkey 6", "item カートリッジ", "item 写真" };
+			"comp 写真立て プリント写真 MeshRenderer off", "up テンキー", "pad テンキー - ToggleTenkey 6", "item カートリッジ", "item 写真" };
 		all[12] = new[] { "bg 05 テンキー Stage.OnTenkey", "up ソファ タブレット Stage.OnGetTablet", "item タブレット",
 			"up タブレット 電源 Stage.OnTabletPowerOn", "up タブレット 見取り図", "off タブレット 見取り図",
 			"up St12テンキー", "pad St12テンキー - Tenkey 10" };
@@ -78,6 +78,7 @@ public static partial class StageTables
 		all[14] = new[] { "bg 07 クリアボックス", "bg 07 鍵", "up キッチン中央 St14取手 Stage.OnGetDriverHandle",
 			"up 冷蔵庫 St14ボトル Stage.OnGetBottle", "up キッチン右 St14栓抜き Stage.OnGetOpener", "clip 開ける 1 3",
 			"up テーブルの俯瞰 クリアボックス Stage.OnClearBox", "up テーブルの俯瞰 月の鍵 Stage.OnGetMoonKey",
+			"behind テーブルの俯瞰 月の鍵 クリアボックス",
 			"item ドライバーの取手", "up ドライバーの取手 取手 Stage.OnGetDriver", "item ボトル", "up ボトル ボトル Stage.OnUpBottle", "item 栓抜き",
 			"item ドライバーの芯", "up ドライバーの芯 芯 Stage.OnGetDriver", "item ドライバー", "item 月の鍵" };
 		all[15] = new[] { "bg 03 蛇口", "up クローゼットの引き出し 蛇口 Stage.OnGetFaucet", "up キッチン右 蛇口をつける所 Stage.OnFaucetPoint",

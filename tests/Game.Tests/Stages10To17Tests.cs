@@ -108,6 +108,8 @@ public class Stages10To17Tests
 	public void Stage14BottleDriverClearBoxMoonKey()
 	{
 		Load(14);
+		Take("07", "テーブルの俯瞰", "月の鍵");
+		Assert.False(Held("月の鍵"));
 		Take("03", "キッチン中央", "St14取手");
 		Take("03", "キッチン右", "St14栓抜き");
 		Take("04", "冷蔵庫", "St14ボトル");
