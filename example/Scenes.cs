@@ -343,6 +343,9 @@ public static class Scenes
 		slot.transform.position = new Vector3(5000f, 5000f, 0f);
 		Set(items, "slotprefab", slot);
 
+		// The object TAG of a view or close-up PLACE.
+		Func<string, string, GameObject> find = (place, tag) => views.ContainsKey(place) ? views[place].transform.Find(tag).gameObject
+			: closeups[place].GetComponentsInChildren<Up3DObjEvent>(true).First(e => e.eventtag == tag).gameObject;
 		foreach (var line in lines.Where(l => l.StartsWith("bg ") || l.StartsWith("up ") || l.StartsWith("item ")))
 		{
 			string[] p = line.Split(' ');
@@ -353,7 +356,7 @@ public static class Scenes
 				var obj = Obj(p[2], place);
 				Set(obj.AddComponent<BgObjEvent>(), "eventtag", p[2]);
 				obj.GetComponent<BoxCollider2D>().size = new Vector2(0.8f, 0.8f);
-				obj.transform.localPosition = GridPosition(place.transform.childCount - 1, 0f);
+				obj.transform.localPosition = GridPosition(place.transform.childCount - 1);
 				if (p.Length > 3) obj.GetComponent<BgObjEvent>().upevent.Add(Handler(root, p[3]));
 				continue;
 			}
@@ -369,11 +372,11 @@ public static class Scenes
 			// "PARENT/TAG": the object sits under the close-up's object PARENT (still on the close-up's grid).
 			string[] path = p[2].Split('/');
 			var others = place.GetComponentsInChildren<Up3DObjEvent>(true);
-			var up = Obj(path[path.Length - 1], path.Length > 1 ? others.First(e => e.eventtag == path[0]).gameObject : place);
+			var up = Obj(path[path.Length - 1], path.Length > 1 ? find(p[1], path[0]) : place);
 			up.layer = Stage3DLayer;
 			up.AddComponent<BoxCollider>().size = new Vector3(0.8f, 0.8f, 0.8f);
 			up.AddComponent<Animator>().runtimeAnimatorController = controller;
-			up.transform.position = place.transform.position + GridPosition(others.Length, 0f);
+			up.transform.position = place.transform.position + GridPosition(others.Length);
 			var upevent = up.AddComponent<Up3DObjEvent>();
 			upevent.eventtag = up.name;
 			if (p.Length > 3 && p[3] != "-") upevent.upevent.Add(Handler(root, p[3]));
@@ -386,8 +389,6 @@ public static class Scenes
 		// switched off); "off PLACE TAG": it starts hidden;
 		// "lock PLACE TAG": it starts untappable (collider off); "child PLACE TAG NAME": a plain child object NAME under it;
 		// "behind PLACE TAG OVER": it sits behind the object OVER, which takes the taps on it while its collider is on.
-		Func<string, string, GameObject> find = (place, tag) => views.ContainsKey(place) ? views[place].transform.Find(tag).gameObject
-			: closeups[place].GetComponentsInChildren<Up3DObjEvent>(true).First(e => e.eventtag == tag).gameObject;
 		foreach (var p in lines.Where(l => new[] { "comp ", "off ", "lock ", "child ", "behind " }.Any(l.StartsWith)).Select(l => l.Split(' ')))
 		{
 			var obj = find(p[1], p[2]);
@@ -499,9 +500,9 @@ public static class Scenes
 	}
 
 	/// <summary>Objects of one view or close-up sit in a 3-wide grid, 1.2 units apart, inside the camera's view.</summary>
-	static Vector3 GridPosition(int index, float z)
+	static Vector3 GridPosition(int index)
 	{
-		return new Vector3(-1.2f + (index % 3) * 1.2f, 3f - (index / 3) * 1.2f, z);
+		return new Vector3(-1.2f + (index % 3) * 1.2f, 3f - (index / 3) * 1.2f, 0f);
 	}
 
 	/// <summary>Scene wiring: "Component.Method" on the stage (Stage = its manager), "#TAG" runs CommonMethod's table.</summary>

@@ -38,6 +38,9 @@ public static class StagePlay
 
 	public static bool Held(string item) { return Session.GetBoolean(item); }
 
+	/// <summary>Steps until the close-up's tap lock is off again.</summary>
+	public static void Unlocked(float seconds = 5f) { Assert.True(UnityHost.StepUntil(() => !M.GetUpScreen.IsColl, seconds)); }
+
 	public static void Close() { for (int i = 0; i < 10 && M.GetUpScreen.IsActive; i++) Scenes.UI.ToolBar.OnUpClose(); }
 
 	/// <summary>Arrows until room view VIEW shows (then a tap on its object).</summary>

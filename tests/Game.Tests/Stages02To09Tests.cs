@@ -13,8 +13,6 @@ public class Stages02To09Tests
 
 	static Animator DoorAnim { get { return M.GetBgObj.GetBgObjEvent("05", "脱出ドア").GetComponent<Animator>(); } }
 
-	static void Unlocked() { Assert.True(UnityHost.StepUntil(() => !M.GetUpScreen.IsColl, 5f)); }
-
 	[Fact]
 	public void Stage02KnifeCutsTheKeyEgg()
 	{

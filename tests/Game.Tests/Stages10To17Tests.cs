@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static Scenes;
 using static StagePlay;
 
 /// <summary>Stages 10 to 17, each from its scene through its puzzle to the clear screen, by taps only.</summary>
@@ -7,17 +8,13 @@ public class Stages10To17Tests
 {
 	public Stages10To17Tests() { Scenes.Setup(); }
 
-	static void Tap(string closeup, string tag) { Scenes.TapUp(closeup, tag); }
-
 	/// <summary>From the room: close what is open, tap the view's object, then the close-up's object.</summary>
 	static void Take(string view, string closeup, string tag)
 	{
 		Close();
 		Bg(view, closeup);
-		Tap(closeup, tag);
+		TapUp(closeup, tag);
 	}
-
-	static bool Unlocked(float seconds) { return UnityHost.StepUntil(() => !M.GetUpScreen.IsColl, seconds); }
 
 	static bool Shown(string view, string tag) { return M.GetBgObj.GetBgObjEvent(view, tag).IsActive; }
 
@@ -30,14 +27,14 @@ public class Stages10To17Tests
 		Bg("02", "状態1");
 		Assert.True(Shown("02", "状態2"));
 		Take("06", "クローゼット", "引き出し");
-		Tap("クローゼットの引き出し", "上段引き出し");
+		TapUp("クローゼットの引き出し", "上段引き出し");
 		Dials("St10テンキー", 1, 4, 5);
 		Press("St10テンキー", 10);
 		Assert.True(UnityHost.StepUntil(() => M.GetUpScreen.GetUpObj("クローゼットの引き出し").IsActive && !M.GetUpScreen.IsColl, 1f));
 		Assert.True(Shown("06", "状態2"));
-		Tap("クローゼットの引き出し", "上段引き出し");
+		TapUp("クローゼットの引き出し", "上段引き出し");
 		Assert.Equal("下引き出し上を引く", M.GetUpScreen.GetUpObj("クローゼットの引き出し").GetAnimator.GetState(1));
-		Tap("クローゼットの引き出し", "St10月の鍵");
+		TapUp("クローゼットの引き出し", "St10月の鍵");
 		Assert.True(Held("月の鍵"));
 		Cleared(10);
 	}
@@ -47,14 +44,15 @@ public class Stages10To17Tests
 	{
 		Load(11);
 		Take("02", "ゴミ箱", "俯瞰");
-		Tap("ゴミ箱の俯瞰", "カートリッジ");
+		TapUp("ゴミ箱の俯瞰", "カートリッジ");
 		Take("07", "テーブルの俯瞰", "プリンター");
-		Assert.True(M.GetUpScreen.IsColl && Unlocked(2f));
+		Assert.True(M.GetUpScreen.IsColl);
+		Unlocked(2f);
 		Assert.True(UpObj("テーブルの俯瞰", "インク有り").IsActive);
-		Tap("テーブルの俯瞰", "写真");
+		TapUp("テーブルの俯瞰", "写真");
 		Close();
 		Bg("04", "写真立て");
-		Tap("写真立て", "プリント写真");
+		TapUp("写真立て", "プリント写真");
 		Assert.False(Held("写真"));
 		Assert.True(Held("写真立て") && UpObj("写真立て", "プリント写真").GetComponent<Renderer>().enabled);
 		Close();
@@ -69,7 +67,7 @@ public class Stages10To17Tests
 	{
 		Load(12);
 		Take("01", "ソファ", "タブレット");
-		Tap("タブレット", "電源");
+		TapUp("タブレット", "電源");
 		Assert.True(UpObj("タブレット", "見取り図").IsActive);
 		Close();
 		Bg("05", "テンキー");
@@ -83,18 +81,18 @@ public class Stages10To17Tests
 	{
 		Load(13);
 		Take("06", "クローゼット", "扉");
-		Tap("クローゼットの扉", "ドレス");
+		TapUp("クローゼットの扉", "ドレス");
 		UnityHost.StepSeconds(0.5f);
-		Tap("クローゼットの扉", "CD");
+		TapUp("クローゼットの扉", "CD");
 		Assert.False(Held("CD"));
-		Tap("クローゼットの扉", "Tシャツ");
+		TapUp("クローゼットの扉", "Tシャツ");
 		UnityHost.StepSeconds(0.3f);
-		Tap("クローゼットの扉", "ドレス");
+		TapUp("クローゼットの扉", "ドレス");
 		UnityHost.StepSeconds(0.3f);
-		Tap("クローゼットの扉", "CD");
+		TapUp("クローゼットの扉", "CD");
 		Assert.True(Held("CD"));
 		Take("07", "テーブルの俯瞰", "PC");
-		Tap("PC", "本体");
+		TapUp("PC", "本体");
 		Assert.True(UpObj("PC", "ディスプレイ").IsActive);
 		Close();
 		Bg("05", "テンキー");
@@ -113,15 +111,15 @@ public class Stages10To17Tests
 		Take("03", "キッチン中央", "St14取手");
 		Take("03", "キッチン右", "St14栓抜き");
 		Take("04", "冷蔵庫", "St14ボトル");
-		Tap("ボトル", "ボトル");
+		TapUp("ボトル", "ボトル");
 		Assert.True(UnityHost.StepUntil(() => Held("ドライバーの芯") && !M.GetUpScreen.IsColl, 3f));
 		Assert.False(Held("ボトル"));
-		Tap("ドライバーの芯", "芯");
+		TapUp("ドライバーの芯", "芯");
 		Assert.True(Held("ドライバー"));
 		Take("07", "テーブルの俯瞰", "クリアボックス");
-		Assert.True(Unlocked(3f));
+		Unlocked(3f);
 		Assert.False(Shown("07", "クリアボックス"));
-		Tap("テーブルの俯瞰", "月の鍵");
+		TapUp("テーブルの俯瞰", "月の鍵");
 		Assert.True(Held("月の鍵"));
 		Cleared(14);
 	}
@@ -131,16 +129,16 @@ public class Stages10To17Tests
 	{
 		Load(15);
 		Take("06", "クローゼット", "引き出し");
-		Tap("クローゼットの引き出し", "蛇口");
+		TapUp("クローゼットの引き出し", "蛇口");
 		Take("03", "キッチン右", "蛇口をつける所");
 		Take("04", "冷蔵庫", "空のケース");
 		Take("03", "キッチン右", "蛇口");
 		Assert.True(UnityHost.StepUntil(() => Held("水入りケース") && !M.GetUpScreen.IsColl, 3f));
 		Take("04", "冷蔵庫", "水入りケース位置");
-		Tap("冷蔵庫", "冷凍庫の扉");
+		TapUp("冷蔵庫", "冷凍庫の扉");
 		Assert.True(UpObj("冷蔵庫", "氷入りケース").IsActive);
-		Tap("冷蔵庫", "氷入りケース");
-		Tap("氷入りケース", "氷");
+		TapUp("冷蔵庫", "氷入りケース");
+		TapUp("氷入りケース", "氷");
 		Assert.True(Held("氷の鍵"));
 		Cleared(15);
 	}
@@ -154,16 +152,16 @@ public class Stages10To17Tests
 		Take("03", "キッチン左", "クローバーの皿");
 		Take("03", "キッチン中央", "ダイヤの皿");
 		Take("07", "テーブルの俯瞰", "テーブルセットの俯瞰");
-		Tap("テーブルの俯瞰", "スペードのマット");
+		TapUp("テーブルの俯瞰", "スペードのマット");
 		Assert.False(Held("ハートの皿"));
-		Tap("テーブルの俯瞰", "スペードのマット");
+		TapUp("テーブルの俯瞰", "スペードのマット");
 		Assert.True(Held("ハートの皿"));
 		Assert.Equal(0, UpObj("テーブルの俯瞰", "スペードのマット").CacheTransform.childCount);
 		Scenes.UI.ToolBar.OnUpClose();
 		Assert.True(M.GetUpScreen.GetUpObj("テーブルの俯瞰").IsActive);
-		foreach (var mat in new[] { "ハート", "スペード", "クローバー" }) Tap("テーブルの俯瞰", mat + "のマット");
+		foreach (var mat in new[] { "ハート", "スペード", "クローバー" }) TapUp("テーブルの俯瞰", mat + "のマット");
 		Assert.False(Shown("07", "テーブルセット"));
-		Tap("テーブルの俯瞰", "ダイヤのマット");
+		TapUp("テーブルの俯瞰", "ダイヤのマット");
 		Assert.True(Shown("07", "テーブルセット"));
 		Close();
 		Bg("05", "テンキー");
@@ -180,16 +178,16 @@ public class Stages10To17Tests
 		Take("07", "テーブルの俯瞰", "ダイス");
 		Close();
 		Bg("07", "テーブルの俯瞰");
-		Tap("テーブルの俯瞰", "ボードゲーム");
+		TapUp("テーブルの俯瞰", "ボードゲーム");
 		Assert.True(Held("ダイス") && M.GetUpScreen.GetUpObj("ボードゲーム").IsActive);
 		Take("01", "ミニテーブル", "月の鍵");
 		Assert.False(Held("月の鍵"));
-		Tap("ミニテーブル", "箱");
-		Assert.True(Unlocked(1f));
+		TapUp("ミニテーブル", "箱");
+		Unlocked(1f);
 		Press("箱", 1, 3, 5, 6);
 		Assert.True(Held("正解"));
 		Assert.True(UnityHost.StepUntil(() => Shown("01", "箱(鍵有り)") && !M.GetUpScreen.IsColl, 3f));
-		Tap("箱", "月の鍵");
+		TapUp("箱", "月の鍵");
 		Assert.True(Held("月の鍵") && Shown("01", "箱(鍵無し)"));
 		Cleared(17);
 	}

@@ -1,13 +1,12 @@
 using UnityEngine;
 using Xunit;
+using static Scenes;
 using static StagePlay;
 
 /// <summary>Stages 18 to 21 played by taps from their scenes to the clear keys, and what the code refuses.</summary>
 public class Stages18To21Tests
 {
 	public Stages18To21Tests() { Scenes.Setup(); }
-
-	static void Up(string closeup, string tag) { Scenes.TapUp(closeup, tag); }
 
 	/// <summary>The close button once (back to the close-up below).</summary>
 	static void Back() { Scenes.UI.ToolBar.OnUpClose(); }
@@ -27,26 +26,26 @@ public class Stages18To21Tests
 	{
 		Load(18);
 		Bg("04", "冷蔵庫");
-		for (int i = 0; i < 3; i++) { Up("冷蔵庫", "缶"); UnityHost.StepSeconds(1.2f); }
+		for (int i = 0; i < 3; i++) { TapUp("冷蔵庫", "缶"); UnityHost.StepSeconds(1.2f); }
 		Assert.False(UpObj("冷蔵庫", "缶").GetColl.enabled);
-		Up("冷蔵庫", "鍵");
+		TapUp("冷蔵庫", "鍵");
 		Close();
 		Bg("03", "キッチン中央");
-		Up("キッチン中央", "下段引き出し");
+		TapUp("キッチン中央", "下段引き出し");
 		Assert.True(Held("鍵開けた") && !Held("鍵"));
-		Up("キッチン中央", "下段引き出し");
+		TapUp("キッチン中央", "下段引き出し");
 		Assert.Equal("下段引き出し開ける", M.GetUpScreen.GetUpObj("キッチン中央").GetAnimator.GetState(3));
-		Up("キッチン中央", "貯金箱");
-		Up("貯金箱", "蓋");
+		TapUp("キッチン中央", "貯金箱");
+		TapUp("貯金箱", "蓋");
 		UnityHost.StepSeconds(1f);
 		Assert.True(Held("コイン") && !Held("貯金箱"));
 		Close();
 		Bg("05", "指紋認証機");
 		UnityHost.Step(10);
 		Hold("指紋認証機", "指紋", 0.6f);
-		Up("指紋認証機", "上のボルト");
+		TapUp("指紋認証機", "上のボルト");
 		UnityHost.StepSeconds(0.6f);
-		Up("指紋認証機", "下のボルト");
+		TapUp("指紋認証機", "下のボルト");
 		UnityHost.StepSeconds(0.6f);
 		Assert.False(UpObj("指紋認証機", "ケース").IsActive);
 		Hold("指紋認証機", "指紋", 0.2f);
@@ -61,16 +60,16 @@ public class Stages18To21Tests
 	{
 		Load(19);
 		Bg("07", "テーブルの俯瞰");
-		Up("テーブルの俯瞰", "鉛筆");
+		TapUp("テーブルの俯瞰", "鉛筆");
 		Close();
 		Bg("02", "鉛筆削り");
-		Up("鉛筆削り", "鉛筆削り");
+		TapUp("鉛筆削り", "鉛筆削り");
 		UnityHost.StepSeconds(1f);
 		Assert.True(Held("削った鉛筆") && !Held("鉛筆") && !Held("鉛筆削り"));
 		Close();
 		Bg("01", "ミニテーブル");
-		Up("ミニテーブル", "メモ");
-		Up("メモ", "メモ");
+		TapUp("ミニテーブル", "メモ");
+		TapUp("メモ", "メモ");
 		Assert.True(UpObj("メモ", "ヒント").IsActive && UpObj("ミニテーブル", "ヒント").IsActive && !Held("削った鉛筆"));
 		Close();
 		Bg("05", "テンキー");
@@ -86,8 +85,8 @@ public class Stages18To21Tests
 	{
 		Load(19);
 		Bg("07", "テーブルの俯瞰");
-		Up("テーブルの俯瞰", "鉛筆");
-		Up("鉛筆", "鉛筆");
+		TapUp("テーブルの俯瞰", "鉛筆");
+		TapUp("鉛筆", "鉛筆");
 		UnityHost.StepSeconds(1f);
 		Assert.True(Held("鉛筆") && !Held("削った鉛筆"));
 		Assert.Null(M.GetUpScreen.GetUpObj("鉛筆削り").GetAnimator.GetState(0));
@@ -99,17 +98,17 @@ public class Stages18To21Tests
 	{
 		Load(20);
 		Bg("01", "ミニテーブル");
-		Up("ミニテーブル", "ミニハウスの俯瞰");
-		Up("ミニテーブル", "ミニタンス");
+		TapUp("ミニテーブル", "ミニハウスの俯瞰");
+		TapUp("ミニテーブル", "ミニタンス");
 		Assert.False(Held("ミニタンス"));
-		Up("ミニテーブル", "屋根");
-		Up("ミニテーブル", "ミニタンス");
+		TapUp("ミニテーブル", "屋根");
+		TapUp("ミニテーブル", "ミニタンス");
 		Assert.True(Held("ミニタンス"));
-		Up("ミニタンス", "上段");
+		TapUp("ミニタンス", "上段");
 		Assert.Equal("上段", M.GetUpScreen.GetUpObj("ミニタンス").GetAnimator.GetState(0));
 		Back();
-		Up("ミニテーブル", "ミニハウス");
-		Up("ミニハウス", "スライダー");
+		TapUp("ミニテーブル", "ミニハウス");
+		TapUp("ミニハウス", "スライダー");
 		Dials("スライダー", 2, 1, 3, 0);
 		Press("スライダー", 10);
 		Assert.True(Held("正解"));
@@ -121,20 +120,20 @@ public class Stages18To21Tests
 	{
 		Load(21);
 		Bg("07", "テーブルの仰視");
-		Up("テーブルの仰視", "電池");
+		TapUp("テーブルの仰視", "電池");
 		Close();
 		Bg("01", "ミニテーブル");
-		foreach (var toy in new[] { "車", "バス", "自転車" }) { Up("ミニテーブル", toy); Back(); }
+		foreach (var toy in new[] { "車", "バス", "自転車" }) { TapUp("ミニテーブル", toy); Back(); }
 		Close();
 		Bg("07", "テーブルの俯瞰");
-		Up("テーブルの俯瞰", "台座俯瞰");
-		Up("テーブルの俯瞰", "台座");
+		TapUp("テーブルの俯瞰", "台座俯瞰");
+		TapUp("テーブルの俯瞰", "台座");
 		// A free place takes the first toy held (car, bus, bicycle): right car, left bus, centre bicycle.
-		foreach (var place in new[] { "右", "左", "中央" }) Up("テーブルの俯瞰", place);
+		foreach (var place in new[] { "右", "左", "中央" }) TapUp("テーブルの俯瞰", place);
 		Assert.True(Held("正解"));
 		UnityHost.StepSeconds(1f);
 		Assert.True(UpObj("テーブルの俯瞰", "月の鍵").IsColl);
-		Up("テーブルの俯瞰", "月の鍵");
+		TapUp("テーブルの俯瞰", "月の鍵");
 		Cleared(21);
 		Assert.False(Held("月の鍵"));
 	}
