@@ -95,13 +95,13 @@ public static class Scenes
 		return button;
 	}
 
-	/// <summary>A toolbar control at an edge of the UI camera's view (x from its left side, top or bottom row), tappable on the UI layer.</summary>
-	static T Edge<T>(T widget, float x, bool top) where T : Component
+	/// <summary>A 100 px toolbar control in the top or bottom row of the screen, x pixels from its left side, tappable on the UI layer.</summary>
+	static T Edge<T>(T control, float x, bool top) where T : Component
 	{
-		widget.gameObject.layer = UILayer;
-		widget.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
-		widget.transform.position = new Vector3(997.5f + x, top ? 4.7f : -4.7f, 0f);
-		return widget;
+		control.gameObject.layer = UILayer;
+		control.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(100f, 100f);
+		control.transform.localPosition = new Vector3(x + 50f - Screen.width / 2f, (Screen.height / 2f - 50f) * (top ? 1f : -1f), 0f);
+		return control;
 	}
 
 	/// <summary>Clips every animator shares: the door, keypads; stage tables add theirs (an end event each; "clip STATE SECONDS N": N end events).</summary>
@@ -196,28 +196,33 @@ public static class Scenes
 	#region UI
 	static void BuildUI()
 	{
+		// As NGUI's UI Root keeps it: one local unit is one screen pixel under a camera that shows 2 units.
 		var root = Obj("UI Root");
 		root.layer = UILayer;
+		root.transform.position = new Vector3(1000f, 0f, 0f);
+		root.transform.localScale = Vector3.one * (2f / Screen.height);
 		var camera = Obj("Camera", root);
 		camera.transform.position = new Vector3(1000f, 0f, -10f);
-		camera.AddComponent<Camera>().orthographic = true;
+		var uicamera = camera.AddComponent<Camera>();
+		uicamera.orthographic = true;
+		uicamera.orthographicSize = 1f;
 		camera.AddComponent<UICamera>();
 
 		var toolbar = Add<UIToolBar>(root, "ToolBar");
 		var top = Add<UITopbar>(toolbar.gameObject, "Topbar");
 		Set(top, "stagenumber_label", Add<UILabel>(top.gameObject, "StageNumber"));
 		Set(top, "home_button", Edge(Button(top.gameObject, "Home"), 0f, true));
-		Set(top, "select_button", Edge(Button(top.gameObject, "Select"), 0.6f, true));
+		Set(top, "select_button", Edge(Button(top.gameObject, "Select"), 120f, true));
 		Set(top, "stagelabel_anchor", Add<UIAnchor>(top.gameObject, "StageLabelAnchor"));
 		Set(top, "bgname_label", Add<UILabel>(top.gameObject, "BgName"));
 		Set(top, "itembox_obj", Obj("ItemBox", top.gameObject));
 		var bottom = Add<UIBottombar>(toolbar.gameObject, "Bottombar");
 		bottom.gameObject.AddComponent<UIAnchor>();
 		Set(bottom, "left", Make(typeof(UIBottombar.ArrowObj), "_arrow", Edge(Add<UISprite>(bottom.gameObject, "Left"), 0f, false)));
-		Set(bottom, "right", Make(typeof(UIBottombar.ArrowObj), "_arrow", Edge(Add<UISprite>(bottom.gameObject, "Right"), 5f, false)));
-		Set(bottom, "upclose", Edge(Button(bottom.gameObject, "UpClose"), 2.5f, false));
-		Set(bottom, "bgupclose", Edge(Button(bottom.gameObject, "BgUpClose"), 3.2f, false));
-		var joystick = Add<UIJoyStick>(bottom.gameObject, "JoyStick");
+		Set(bottom, "right", Make(typeof(UIBottombar.ArrowObj), "_arrow", Edge(Add<UISprite>(bottom.gameObject, "Right"), Screen.width - 100f, false)));
+		Set(bottom, "upclose", Edge(Button(bottom.gameObject, "UpClose"), 120f, false));
+		Set(bottom, "bgupclose", Edge(Button(bottom.gameObject, "BgUpClose"), 240f, false));
+		var joystick = Edge(Add<UIJoyStick>(bottom.gameObject, "JoyStick"), 360f, false);
 		Set(joystick, "joystick", Add<UISprite>(joystick.gameObject, "Stick"));
 		Set(joystick, "bgsprite", Add<UISprite>(joystick.gameObject, "Bg"));
 		Set(bottom, "joystick", joystick);
