@@ -102,15 +102,15 @@ public class CameraFade : Singleton<CameraFade>
             DontDestroyOnLoad(gameObject);
         }
 
-        // 初期化時に親を非アクティブにしておく
-        if (IsBodyActive)
-            _SetCameraActive(false);
-
         // texを探してくる。
         if (whitetex == null)
         {
             whitetex = body.GetComponentInChildren<Image>(true);
         }
+
+        // 初期化時に親を非アクティブにしておく
+        if (IsBodyActive)
+            _SetCameraActive(false);
 
         // ゲーム起動時白くなってしまうので色設定し直す
         if (whitetex != null)
@@ -268,7 +268,6 @@ public class CameraFade : Singleton<CameraFade>
         {
             diff = Time.timeSinceLevelLoad - starttime;
             var alpha = Mathf.Lerp(min, max, diff / interval);
-            min = alpha;
             Alpha = alpha;
             yield return null;
         }

@@ -108,6 +108,7 @@ public class GameStage03 : BaseGameManager
 	{
 		GetUpScreen.GetUpObjEvent("ミニテーブル","St03月の鍵").IsActive = false;
 		moonkey.IsActive = false;
+		bgs[1].IsActive = false;
 		bgs[2].IsActive = true;
 		GetItem.ItemGet("St01_item_key","月の鍵",true);
 		GetUpScreen.Show("月の鍵");

@@ -68,9 +68,9 @@ public class GameStage07 : BaseGameManager {
 	/// </summary>
 	public void OnTabletPowerOn()
 	{
-		// Powering on swaps the item for its powered version only once; while the keypad screen is
+		// Powering on swaps the item for its powered version only once; while any tablet screen is
 		// shown, later taps do nothing.
-		if(tablet_screens[0].IsActive == false)
+		if(tablet_screens.TrueForAll(screen => screen.IsActive == false))
 		{
 			GetItem.ItemUsed("タブレット");
 			GetItem.ItemGet(ItemName.St07_item_Tablet_b.ToString(), "タブレット", true);

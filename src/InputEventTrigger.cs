@@ -97,7 +97,7 @@ public class InputEventTrigger : MonoBehaviour
 		if (tapprefab != null)
 		{
 			Transform tapobj = ObjectPool.GetGameObject(tapprefab).transform;
-			tapobj.position = camera2d.ScreenToWorldPoint (TapPoint2D);
+			tapobj.position = TapPoint2D;
 		}
 	}
 

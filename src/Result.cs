@@ -62,7 +62,7 @@ public class Result : MonoBehaviour
 	{
 		// Waits for the click sound to finish before fading so it is not cut off.
 		AudioObject audio = AudioController.Play ("UI_Btn");
-		yield return new WaitForSeconds (audio.clipLength);
+		yield return new WaitForSeconds (audio == null ? 0.2f : audio.clipLength);
 
 		CameraFade.IsFadeLock = true;
 		yield return CameraFade.Trans (0.25f, scenename);

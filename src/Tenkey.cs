@@ -93,9 +93,9 @@ public class Tenkey : MonoBehaviour {
 	{
 		if (tenkeylamps.Count == 0) yield break;
 		
-		SetLampActive(TenkeyLamp.Red, true);		
+		SetLampActive(index, true);		
 		yield return new WaitForSeconds(0.15f);					
-		SetLampActive(TenkeyLamp.Red, false);
+		SetLampActive(index, false);
 	}
 
 	public void SetLampActive(TenkeyLamp index, bool isactive)

@@ -381,13 +381,10 @@ namespace EscapeSystem
                     bg.CacheGameObject.SetActive(false);
             }
 
-            // Only turns a view on when nothing has been shown yet; otherwise every view is left
-            // off.
-            if (nowobj == null)
-            {
-                nowobj = grouplist[id].CacheGameObject;
-                nowobj.SetActive(true);
-            }
+            // The requested view is shown and stored, also when EditorInit already stored the view
+            // that was active at startup.
+            nowobj = grouplist[id].CacheGameObject;
+            nowobj.SetActive(true);
         }
 
         public GameObject GetBg(string locationname, string stagetag)

@@ -109,7 +109,7 @@ namespace UI
         {
             if (Singleton<AdManager>.Instance != null) Singleton<AdManager>.Instance.RectangleHide();
             var audio = AudioController.Play("UI_Btn");
-            yield return new WaitForSeconds(audio.clipLength);
+            yield return new WaitForSeconds(audio == null ? 0.2f : audio.clipLength);
             CameraFade.IsFadeLock = true;
             yield return CameraFade.Trans(0.25f, scenename);
         }

@@ -124,6 +124,8 @@ public class RoomTests
 		m.GetBgObj.ActiveStage("03");
 		Assert.Equal(new[] { "03" }, m.GetBgObj.GroupList.Where(g => g.IsActive).Select(g => g.Tag));
 		Assert.Equal("部屋の03", m.GetBgObj.GetBgName);
+		m.GetBgObj.FirstEventGroupActive(1);
+		Assert.Equal(new[] { m.GetBgObj.GroupList[1] }, m.GetBgObj.GroupList.Where(g => g.IsActive));
 		Assert.Empty(UnityHost.Exceptions);
 	}
 

@@ -254,6 +254,8 @@ public class ScreenTests
 		CameraFade.Start(CameraFade.Mode.In, 0.5f);
 		UnityHost.Step(2);
 		Assert.InRange(Alpha, 0.01f, 0.99f);
+		UnityHost.StepSeconds(0.2f);
+		Assert.InRange(Alpha, 0.4f, 0.6f);
 		Assert.True(UnityHost.StepUntil(() => !CameraFade.IsActive));
 		Assert.Equal(1f, Alpha);
 
@@ -264,6 +266,15 @@ public class ScreenTests
 		CameraFade.IsFadeLock = false;
 		Assert.True(UnityHost.StepUntil(() => !CameraFade.IsActive));
 		Assert.Equal(0f, Alpha);
+
+		// A fader whose body starts shown and whose image is not assigned finds the image itself.
+		var fader = Scenes.Obj("Fader", null, false);
+		var body = Scenes.Obj("Body", fader);
+		Scenes.Add<UnityEngine.UI.Image>(body, "WhiteTex");
+		UnityHost.SetField(fader.AddComponent<CameraFade>(), "body", body);
+		UnityHost.SetField(fader.GetComponent<CameraFade>(), "loading_text", Scenes.Add<UnityEngine.UI.Text>(body, "LoadingText"));
+		fader.SetActive(true);
+		Assert.False(body.activeSelf);
 		Assert.Empty(UnityHost.Exceptions);
 	}
 }

@@ -57,11 +57,15 @@ public class Stages22To25Tests
 	public void Stage24CleanMugBoxCodeRabbitToClear()
 	{
 		Load(24);
+		Bg("07", "マグカップ");
+		Scenes.TapUp("テーブルの俯瞰", "マグカップ");
+		Scenes.TapUp("マグカップ", "マグカップ");
+		Assert.False(Held("綺麗なマグカップ"));
+		Close();
 		Bg("03", "キッチン右");
 		Scenes.TapUp("キッチン右", "スポンジ");
 		Close();
-		Bg("07", "マグカップ");
-		Scenes.TapUp("テーブルの俯瞰", "マグカップ");
+		M.GetItem.OnItem(M.GetItem.transform.Find("Grid/マグカップ").gameObject);
 		Scenes.TapUp("マグカップ", "マグカップ");
 		Assert.True(Held("綺麗なマグカップ"));
 		Close();

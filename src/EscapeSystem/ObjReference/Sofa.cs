@@ -33,7 +33,7 @@ namespace EscapeSystem.ObjReference
         {
             upflags = default;
             anima.Play("左クッションリセット", 0);
-            anima.Play("左クッションリセット", 1);
+            anima.Play("右クッションリセット", 1);
             manager.OnUpScreen("ソファ");
         }
 

@@ -82,7 +82,7 @@ namespace UI.StageSelect
 				Singleton<AdManager>.Instance.RectangleHide(string.Empty);
 
 			AudioObject audio = AudioController.Play ("UI_Btn");
-			yield return new WaitForSeconds (audio.clipLength);
+			yield return new WaitForSeconds (audio == null ? 0.2f : audio.clipLength);
 
 			CameraFade.IsFadeLock = true;
 			yield return CameraFade.Trans (0.25f, scenename);
