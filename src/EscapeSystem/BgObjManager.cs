@@ -309,18 +309,18 @@ namespace EscapeSystem
             for (int i = 0; i < grouplist.Count; i++)
             {
                 //場所指定のフラグ
-                bool flag = true;
+                bool ismatch = true;
 
                 // An empty locationkey matches every location, so the one-argument form shows the
                 // view with that tag.
                 if (!string.IsNullOrEmpty(locationkey))
-                    flag = grouplist[i].Location == locationkey;
+                    ismatch = grouplist[i].Location == locationkey;
 
-                flag &= grouplist[i].Tag == stagetag;
+                ismatch &= grouplist[i].Tag == stagetag;
 
-                grouplist[i].CacheGameObject.SetActive(flag);
+                grouplist[i].CacheGameObject.SetActive(ismatch);
 
-                if (flag)
+                if (ismatch)
                 {
                     //現在見ているオブジェクトだったら格納する
                     nowobj = grouplist[i].CacheGameObject;
@@ -354,9 +354,7 @@ namespace EscapeSystem
             {
                 nowobj = grouplist[id].CacheGameObject;
 
-                var tagname = PublicMethod.StringBuild(grouplist[id].Location, "の", grouplist[id].Tag);
-
-                GetBgName = tagname;
+                GetBgName = PublicMethod.StringBuild(grouplist[id].Location, "の", grouplist[id].Tag);
             }
             catch (Exception e)
             {
@@ -434,9 +432,7 @@ namespace EscapeSystem
             {
                 thisstage = grouplist[id].Tag;
 
-                var tagname = PublicMethod.StringBuild(grouplist[id].Location, "の", grouplist[id].Tag);
-
-                GetBgName = tagname;
+                GetBgName = PublicMethod.StringBuild(grouplist[id].Location, "の", grouplist[id].Tag);
             }
             catch (Exception e)
             {

@@ -25,7 +25,7 @@ namespace GameExtention
 		{
 			// count runs from 0 to maxcount - 1, so the last item reads 100%; with one or no item
 			// the value is always 1.
-			float nowprogress = maxcount > 1 ? (float)count / (float)(maxcount - 1) : 1f;
+			float nowprogress = maxcount > 1 ? (float)count / (maxcount - 1) : 1f;
 			
 			if(progresslabel != null)
 				progresslabel.text = nowprogress.ToString("0.00%");

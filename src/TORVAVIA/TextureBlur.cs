@@ -84,7 +84,7 @@ namespace TORVAVIA
 			}
 
 			// A negative maxBlurSize is clamped to 0.
-			float bgFocusPoint = Mathf.Max(maxBlurSize, 0.0f);
+			float blurWidth = Mathf.Max(maxBlurSize, 0.0f);
 
 			source.filterMode = FilterMode.Bilinear;
 
@@ -97,9 +97,9 @@ namespace TORVAVIA
 			if (highResolution)
 			{
 				// At full resolution the offset is doubled, e.g. a size of 2 becomes 4.
-				bgFocusPoint *= 2.0f;
+				blurWidth *= 2.0f;
 
-				dofHdrMaterial.SetVector("_Offsets", new Vector4(0.0f, bgFocusPoint, 0.025f, bgFocusPoint));
+				dofHdrMaterial.SetVector("_Offsets", new Vector4(0.0f, blurWidth, 0.025f, blurWidth));
 				Graphics.Blit(source, destination, dofHdrMaterial, blurPass);
 			}
 			else
@@ -109,7 +109,7 @@ namespace TORVAVIA
 				RenderTexture lowRez1 = RenderTexture.GetTemporary(source.width >> 1, source.height >> 1, 0, source.format);
 				RenderTexture lowRez2 = RenderTexture.GetTemporary(source.width >> 1, source.height >> 1, 0, source.format);
 
-				dofHdrMaterial.SetVector("_Offsets", new Vector4(0.0f, bgFocusPoint, 0.1f, bgFocusPoint));
+				dofHdrMaterial.SetVector("_Offsets", new Vector4(0.0f, blurWidth, 0.1f, blurWidth));
 
 				Graphics.Blit(source, lowRez1, dofHdrMaterial, 6);	// maxpass
 				Graphics.Blit(lowRez1, lowRez2, dofHdrMaterial, blurPass);	// blur0
@@ -118,7 +118,7 @@ namespace TORVAVIA
 
 				// The offset is scaled by the source-to-low-res width ratio, about 2, so the blur
 				// radius matches full resolution.
-				dofHdrMaterial.SetVector("_Offsets", Vector4.one * ((1.0f * source.width) / (1.0f * lowRez2.width)) * bgFocusPoint);
+				dofHdrMaterial.SetVector("_Offsets", Vector4.one * ((1.0f * source.width) / (1.0f * lowRez2.width)) * blurWidth);
 				Graphics.Blit(source, destination, dofHdrMaterial, blurSampleCount != BlurSampleCount.High ? 12 : 18);
 
 				RenderTexture.ReleaseTemporary(lowRez1);

@@ -12,12 +12,12 @@ namespace EscapeSystem.ObjReference
         private enum OpenFlags
         {
             BottomLeftDoor = 1 << 0,
-            BottomRightDoor = 1 << 1,
+            TopDrawer = 1 << 1,
             TopLeftDoor = 1 << 2,
             TopRightDoor = 1 << 3,
-            TopDrawer = 1 << 4,
-            MiddleDrawer = 1 << 5,
-            BottomDrawer = 1 << 6
+            MiddleDrawer = 1 << 4,
+            BottomDrawer = 1 << 5,
+            BottomRightDoor = 1 << 6
         }
         private OpenFlags openflags;
         private BaseGameManager manager;
@@ -71,26 +71,26 @@ namespace EscapeSystem.ObjReference
 
         public void TopDrawer()
         {
-            if (openflags.HasFlag(OpenFlags.BottomRightDoor)) { openflags ^= OpenFlags.BottomRightDoor; manager.GetUpScreen.UpObjAnimationPlay("キッチン中央", 1, "上段引き出し閉じる"); }
-            else { openflags |= OpenFlags.BottomRightDoor; manager.GetUpScreen.UpObjAnimationPlay("キッチン中央", 1, "上段引き出し開ける"); }
+            if (openflags.HasFlag(OpenFlags.TopDrawer)) { openflags ^= OpenFlags.TopDrawer; manager.GetUpScreen.UpObjAnimationPlay("キッチン中央", 1, "上段引き出し閉じる"); }
+            else { openflags |= OpenFlags.TopDrawer; manager.GetUpScreen.UpObjAnimationPlay("キッチン中央", 1, "上段引き出し開ける"); }
         }
 
         public void MiddleDrawer()
         {
-            if (openflags.HasFlag(OpenFlags.TopDrawer)) { openflags ^= OpenFlags.TopDrawer; manager.GetUpScreen.UpObjAnimationPlay("キッチン中央", 2, "中段引き出し閉じる"); }
-            else { openflags |= OpenFlags.TopDrawer; manager.GetUpScreen.UpObjAnimationPlay("キッチン中央", 2, "中段引き出し開ける"); }
+            if (openflags.HasFlag(OpenFlags.MiddleDrawer)) { openflags ^= OpenFlags.MiddleDrawer; manager.GetUpScreen.UpObjAnimationPlay("キッチン中央", 2, "中段引き出し閉じる"); }
+            else { openflags |= OpenFlags.MiddleDrawer; manager.GetUpScreen.UpObjAnimationPlay("キッチン中央", 2, "中段引き出し開ける"); }
         }
 
         public void BottomDrawer()
         {
-            if (openflags.HasFlag(OpenFlags.MiddleDrawer)) { openflags ^= OpenFlags.MiddleDrawer; manager.GetUpScreen.UpObjAnimationPlay("キッチン中央", 3, "下段引き出し閉じる"); }
-            else { openflags |= OpenFlags.MiddleDrawer; manager.GetUpScreen.UpObjAnimationPlay("キッチン中央", 3, "下段引き出し開ける"); }
+            if (openflags.HasFlag(OpenFlags.BottomDrawer)) { openflags ^= OpenFlags.BottomDrawer; manager.GetUpScreen.UpObjAnimationPlay("キッチン中央", 3, "下段引き出し閉じる"); }
+            else { openflags |= OpenFlags.BottomDrawer; manager.GetUpScreen.UpObjAnimationPlay("キッチン中央", 3, "下段引き出し開ける"); }
         }
 
         public void RightDoor()
         {
-            if (openflags.HasFlag(OpenFlags.BottomDrawer)) { openflags ^= OpenFlags.BottomDrawer; manager.GetUpScreen.UpObjAnimationPlay("キッチン右", 4, "右下の扉閉じる"); }
-            else { openflags |= OpenFlags.BottomDrawer; manager.GetUpScreen.UpObjAnimationPlay("キッチン右", 4, "右下の扉開ける"); }
+            if (openflags.HasFlag(OpenFlags.BottomRightDoor)) { openflags ^= OpenFlags.BottomRightDoor; manager.GetUpScreen.UpObjAnimationPlay("キッチン右", 4, "右下の扉閉じる"); }
+            else { openflags |= OpenFlags.BottomRightDoor; manager.GetUpScreen.UpObjAnimationPlay("キッチン右", 4, "右下の扉開ける"); }
         }
 
         public void TopLeft()
