@@ -267,8 +267,7 @@ public class CameraFade : Singleton<CameraFade>
         while (diff <= interval)
         {
             diff = Time.timeSinceLevelLoad - starttime;
-            var alpha = Mathf.Lerp(min, max, diff / interval);
-            Alpha = alpha;
+            Alpha = Mathf.Lerp(min, max, diff / interval);
             yield return null;
         }
 
@@ -438,8 +437,7 @@ public class CameraFade : Singleton<CameraFade>
             loading_text.text = string.Empty;
             for (var i = 0; i < loading.Length; i++)
             {
-                var text = PublicMethod.StringBuild(new object[] { loading_text.text, loading[i].ToString() });
-                loading_text.text = text;
+                loading_text.text = PublicMethod.StringBuild(loading_text.text, loading[i].ToString());
                 yield return new WaitForSeconds(0.01f);
             }
 

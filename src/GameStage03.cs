@@ -172,14 +172,14 @@ public class GameStage03 : BaseGameManager
         AudioController.Play("St03_Usagi_slide");
 
         //偶数は１回転すると-45、奇数は+45回転する
-        bool isodd = index == 0 ? true : false;
+        bool isodd = index == 0;
 
 		// Count cycles from 0 to 7 and back to 0, so one full turn is 8 taps.
 		rotecounts[index] = 7 > rotecounts[index] ? rotecounts[index] + 1 : 0;
 
 		//現在の回転数 0~7回転
-		float rad = isodd ? 45 * rotecounts[index] : -45 * rotecounts[index];
-		Quaternion rotation = Quaternion.Euler(0, rad, 0);
+		float angle = isodd ? 45 * rotecounts[index] : -45 * rotecounts[index];
+		Quaternion rotation = Quaternion.Euler(0, angle, 0);
 
 		//回転処理
 		if(isodd)

@@ -99,9 +99,9 @@ public class Home : MonoBehaviour {
 
         var audio = AudioController.Play("UI_Btn");
         // Waits for the click sound to finish, or 0.2 seconds when Play returns null.
-        yield return new WaitForSeconds(audio == null == false ? audio.clipLength : 0.2f);
+        yield return new WaitForSeconds(audio != null ? audio.clipLength : 0.2f);
 
         CameraFade.IsFadeLock = true;
-        yield return CameraFade.Trans(0.25f, scenename);
+        yield return CameraFade.Trans(Constans.FadeInterval, scenename);
     }
 }
