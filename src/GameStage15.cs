@@ -63,12 +63,12 @@ public class GameStage15 : BaseGameManager
 
         // Base setup runs first so the bg and up-screen lookups below find their objects.
         yield return StartCoroutine(base.IInit());
-        GetCommonMethod.SetEvent("冷凍庫の扉の開閉", new MethodEvent(FreezerDoor));
+        GetCommonMethod.SetEvent("冷凍庫の扉の開閉", FreezerDoor);
         bgfaucet = GetBgObj.GetBgObjEvent("03", "蛇口");
         watweincase = GetUpScreen.GetUpObj("水入りケース");
         // The fill animation's end callback is what swaps the empty case for the water case, so
         // the swap waits for the animation.
-        watweincase.SetAnimationEvent(new EventDelegate.Callback(EmptyCaseInWaterAnimaEnd));
+        watweincase.SetAnimationEvent(EmptyCaseInWaterAnimaEnd);
         faucet = GetUpScreen.GetUpObjEvent("キッチン右", "蛇口");
         faucetpoint = GetUpScreen.GetUpObjEvent("キッチン右", "蛇口をつける所");
         itemfaucet = GetUpScreen.GetUpObjEvent("クローゼットの引き出し", "蛇口");

@@ -44,10 +44,6 @@ public class GameStage17 : BaseGameManager
     /// </summary>
     List<int> answers = new List<int> { 1, 0, 1, 0, 1, 1, 0 };
     /// <summary>
-    /// This field is never assigned or read in this class.
-    /// </summary>
-    static System.Action<Up3DObjEvent> so;
-    /// <summary>
     /// 初期化
     /// </summary>
     /// <returns></returns>
@@ -58,7 +54,7 @@ public class GameStage17 : BaseGameManager
         boxs.Add(GetBgObj.GetBgObjEvent("01", "箱(鍵無し)"));
         bg_dice = GetBgObj.GetBgObjEvent("07", "ダイス");
         upbox = GetUpScreen.GetUpObj("箱");
-        upbox.SetAnimationEvent(new EventDelegate.Callback(BoxAnimaEnd));
+        upbox.SetAnimationEvent(BoxAnimaEnd);
         itemdice = GetUpScreen.GetUpObjEvent("テーブルの俯瞰", "ダイス");
         keys.Add(GetUpScreen.GetUpObjEvent("ミニテーブル", "月の鍵"));
         keys.Add(GetUpScreen.GetUpObjEvent("箱", "月の鍵"));
@@ -159,15 +155,15 @@ public class GameStage17 : BaseGameManager
     /// <summary>
     /// テンキーが押された時のイベント
     /// </summary>
-    /// <param name="keys"></param>
-    void TenkeyEvent(List<int> keys)
+    /// <param name="pushedkeys"></param>
+    void TenkeyEvent(List<int> pushedkeys)
     {
         if (Session.GetBoolean("正解", false))
         {
             return;
         }
         // A wrong code gives no feedback; the toggles just stay as they are.
-        if (keys.ListEqual(answers))
+        if (pushedkeys.ListEqual(answers))
         {
             AudioController.Play("Tenkey_Open");
             Session.SetBoolean("正解", true);

@@ -71,12 +71,12 @@ public class GameStage18 : BaseGameManager
     {
         yield return StartCoroutine(base.IInit());
 
-        GetCommonMethod.SetEvent("キッチン_下段引き出し", new MethodEvent(OnKitchenCenterBottomDrawer));
+        GetCommonMethod.SetEvent("キッチン_下段引き出し", OnKitchenCenterBottomDrawer);
         bg_fingerprint = GetBgObj.GetBgObjEvent("05", "指紋認証機");
         uppig = GetUpScreen.GetUpObj("貯金箱");
-        uppig.SetAnimationEvent(new EventDelegate.Callback(PigAnimaEnd));
+        uppig.SetAnimationEvent(PigAnimaEnd);
         upfingerprint = GetUpScreen.GetUpObj("指紋認証機");
-        upfingerprint.SetAnimationEvent(new EventDelegate.Callback(FingerprintAnimaEnd));
+        upfingerprint.SetAnimationEvent(FingerprintAnimaEnd);
         itemkey = GetUpScreen.GetUpObjEvent("冷蔵庫", "鍵");
         itempig = GetUpScreen.GetUpObjEvent("キッチン中央", "貯金箱");
         can_parent = GetUpScreen.GetUpObjEvent("冷蔵庫", "缶");

@@ -128,9 +128,9 @@ public class GameStage21 : BaseGameManager {
 				// so the inventory holds each toy again. Placed toys are then detached and hidden.
 				GetItem.ItemUsed(iteminfos);
 				GetItem.ItemGet(iteminfos);
-				toys.ForEach((Up3DObjEvent dish) => {
-					dish.Parent = toyparent;
-					dish.IsActive = false;
+				toys.ForEach((Up3DObjEvent toy) => {
+					toy.Parent = toyparent;
+					toy.IsActive = false;
 				});
 			} else {
 				standover.IsActive = true;

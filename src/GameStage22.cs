@@ -204,8 +204,7 @@ public class GameStage22 : BaseGameManager {
 		// Each tap advances one step, wrapping 7 back to 0. For example, count 3 targets −135°
 		// about Z, and count 7 targets −315°.
 		dialcounts[index - 1] = dialcounts[index - 1] < 7 ? dialcounts[index - 1] + 1 : 0; 
-		var coroutine = IDialRotaton(index, Quaternion.Euler(0, 0, dialcounts[index - 1] * -45f));
-		StartCoroutine(coroutine);
+		StartCoroutine(IDialRotaton(index, Quaternion.Euler(0, 0, dialcounts[index - 1] * -45f)));
 
 	}
 	private IEnumerator IDialRotaton (int index, Quaternion to) {
@@ -222,8 +221,7 @@ public class GameStage22 : BaseGameManager {
 
 			// This lerps from the current rotation each frame. t = elapsed / 0.25 s reaches 1 on
 			// the last frame, which overshoots the interval, so the dial ends at the target.
-			var rote = Quaternion.Lerp(dial.localRotation, to, diff / interval);
-			dial.localRotation = rote;
+			dial.localRotation = Quaternion.Lerp(dial.localRotation, to, diff / interval);
         
 			yield return null;
                 

@@ -220,8 +220,7 @@ public class GameStage25 : BaseGameManager
         needlcounts[index] = needlcounts[index] < 11 ? needlcounts[index] + 1 : 0;
         // Negative Z angles turn the hand clockwise as seen from the front.
         Quaternion to = Quaternion.Euler(0f, 0f, needlcounts[index] * -30f);
-        IEnumerator i = INeedleRotation(index, to);
-        StartCoroutine(i);
+        StartCoroutine(INeedleRotation(index, to));
     }
 
     public void OnLongNeedleRelease()
@@ -287,18 +286,17 @@ public class GameStage25 : BaseGameManager
         float starttime = Time.timeSinceLevelLoad;
         float diff = Time.timeSinceLevelLoad - starttime;
         float interval = 0.25f;
-        Up3DObjEvent now = clockneedles[index];
+        Up3DObjEvent needle = clockneedles[index];
 
         while (diff <= interval)
         {
             diff = Time.timeSinceLevelLoad - starttime;
-            Quaternion newrote = Quaternion.Lerp(now.LocalRotation, to, diff / interval);
-            now.LocalRotation = newrote;
+            needle.LocalRotation = Quaternion.Lerp(needle.LocalRotation, to, diff / interval);
             yield return null;
         }
 
         // The hand can be tapped again only after its turn has finished.
-        now.IsColl = true;
+        needle.IsColl = true;
     }
 
     IEnumerator IClockRedLamp()
@@ -325,7 +323,7 @@ public class GameStage25 : BaseGameManager
             flower.Stop();
             // The fade lock is set before the change to the result scene.
             CameraFade.IsFadeLock = true;
-            CameraFade.Trans(0.25f, "Result");
+            CameraFade.Trans(Constans.FadeInterval, "Result");
         }
     }
 
