@@ -65,6 +65,6 @@ public class Result : MonoBehaviour
 		yield return new WaitForSeconds (audio == null ? 0.2f : audio.clipLength);
 
 		CameraFade.IsFadeLock = true;
-		yield return CameraFade.Trans (0.25f, scenename);
+		yield return CameraFade.Trans (Constans.FadeInterval, scenename);
 	}
 }

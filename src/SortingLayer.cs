@@ -40,9 +40,9 @@ public class SortingLayer : MonoBehaviour
         // Updates every Renderer on this GameObject, not just the one RequireComponent guarantees.
         set {
             this.layerName = value;
-            foreach (var _ in gameObject.GetComponents<Renderer>())
+            foreach (var rend in gameObject.GetComponents<Renderer>())
             {
-                _.sortingLayerName = layerName;
+                rend.sortingLayerName = layerName;
             }
         }
     }
@@ -53,9 +53,9 @@ public class SortingLayer : MonoBehaviour
         }
         set {
             this.orderInLayer = value;
-            foreach (var _ in gameObject.GetComponents<Renderer>())
+            foreach (var rend in gameObject.GetComponents<Renderer>())
             {
-                _.sortingOrder = orderInLayer;
+                rend.sortingOrder = orderInLayer;
             }
         }
     }

@@ -44,11 +44,11 @@ public class St24Tenkey : Tenkey
     {
         int _keynumber = 0;
         string keyid = key.ObjName.Replace("Key", string.Empty);
-        // If the name is not numeric, _keynumber stays 0 and responsenumber is -1, so the key is
+        // If the name is not numeric, _keynumber stays 0 and keyindex is -1, so the key is
         // skipped by the range check.
         int.TryParse(keyid, out _keynumber);
 
-        int responsenumber = _keynumber - 1;
+        int keyindex = _keynumber - 1;
 
         base.UpTenKey(key);
 
@@ -57,14 +57,14 @@ public class St24Tenkey : Tenkey
         {
             // The Renderer name must equal the key name without "Key", e.g. "Key3" matches a
             // renderer named "3".
-            var gameob = keys.Where(obj => obj.name == keyid).FirstOrDefault();
+            var keyrenderer = keys.Where(obj => obj.name == keyid).FirstOrDefault();
 
-            if (gameob != null && responsenumber >= 0 && responsenumber < pushcounts.Count)
+            if (keyrenderer != null && keyindex >= 0 && keyindex < pushcounts.Count)
             {
                 // Wraps around the font list. With 4 fonts the index goes 0→1→2→3→0.
-                pushcounts[responsenumber] = (pushcounts[responsenumber] < fonts.Count - 1) ? pushcounts[responsenumber] + 1 : 0;
+                pushcounts[keyindex] = (pushcounts[keyindex] < fonts.Count - 1) ? pushcounts[keyindex] + 1 : 0;
  
-                gameob.material.mainTexture = fonts[pushcounts[responsenumber]];
+                keyrenderer.material.mainTexture = fonts[pushcounts[keyindex]];
             }
         }
 

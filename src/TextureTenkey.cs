@@ -54,22 +54,22 @@ public class TextureTenkey : Tenkey
         string keyid = key.ObjName.Replace("Key", string.Empty);
         int.TryParse(keyid, out _keynumber);
 
-        int responsenumber = _keynumber - 1;
+        int keyindex = _keynumber - 1;
 
         base.UpTenKey(key);
 
         if(_keynumber != 10)
         {
             // The renderer is matched by the key name with "Key" removed, such as "5" for "Key5".
-            var gameob = keys.Where(obj => obj.name == keyid).FirstOrDefault();
+            var keyrenderer = keys.Where(obj => obj.name == keyid).FirstOrDefault();
 
-            if (gameob != null && responsenumber >= 0 && responsenumber < pushcounts.Count)
+            if (keyrenderer != null && keyindex >= 0 && keyindex < pushcounts.Count)
             {
                 // Advances that key's font index and wraps to 0 after the last texture. With 3
                 // fonts: 0→1→2→0.
-                pushcounts[responsenumber] = (pushcounts[responsenumber] < fonts.Count - 1) ? pushcounts[responsenumber] + 1 : 0;
+                pushcounts[keyindex] = (pushcounts[keyindex] < fonts.Count - 1) ? pushcounts[keyindex] + 1 : 0;
 
-                gameob.material.mainTexture = fonts[pushcounts[responsenumber]];
+                keyrenderer.material.mainTexture = fonts[pushcounts[keyindex]];
             }
         }
     }

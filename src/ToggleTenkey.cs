@@ -140,8 +140,7 @@ public class ToggleTenkey : MonoBehaviour {
         
 		if (isactive) {
 			//音を入れる
-			string	vSound = "Tenkey_Open";
-			AudioController.Play(vSound);				
+			AudioController.Play("Tenkey_Open");				
 		}
     }
 }

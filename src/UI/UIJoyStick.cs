@@ -204,8 +204,7 @@ namespace UI
 			float fromPosX = to.x - from.x;
 			float fromPosY = to.y - from.y;
 
-			float radian = Mathf.Atan2(fromPosY, fromPosX);
-			return radian;
+			return Mathf.Atan2(fromPosY, fromPosX);
 		}
 	}
 }

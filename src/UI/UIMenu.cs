@@ -169,9 +169,9 @@ namespace UI
                     {
                         if (String.IsNullOrEmpty(www.error))
                         {
-                            string[] text = www.text.Split('\n');
-                            string hinttext = text[0].Split('=')[1].Replace(";;", "\n");
-                            string answertext = text[1].Split('=')[1].Replace(";;", "\n");
+                            string[] lines = www.text.Split('\n');
+                            string hinttext = lines[0].Split('=')[1].Replace(";;", "\n");
+                            string answertext = lines[1].Split('=')[1].Replace(";;", "\n");
 
                             hintview.hinttext = hinttext;
                             hintview.answertext = answertext;

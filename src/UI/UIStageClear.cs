@@ -111,7 +111,7 @@ namespace UI
             var audio = AudioController.Play("UI_Btn");
             yield return new WaitForSeconds(audio == null ? 0.2f : audio.clipLength);
             CameraFade.IsFadeLock = true;
-            yield return CameraFade.Trans(0.25f, scenename);
+            yield return CameraFade.Trans(Constans.FadeInterval, scenename);
         }
         #endregion
     }

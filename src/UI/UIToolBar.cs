@@ -186,9 +186,9 @@ namespace UI
         /// In Loop mode with Min 0 and Max 3, stepping right from 3 wraps to 0 and stepping left
         /// from 0 wraps to 3.
         /// </summary>
-        private void ArrowAction(bool normal)
+        private void ArrowAction(bool isright)
         {       
-            if (normal)
+            if (isright)
                 bgcounts["Now"]++;
             else
                 bgcounts["Now"]--;
@@ -197,16 +197,16 @@ namespace UI
             {
                 case ArrowActionType.Normal:
                     {
-                        var arrowtype1 = normal ? UIBottombar.ArrowType.Left  : UIBottombar.ArrowType.Right;
-                        var arrowtype2 = normal ? UIBottombar.ArrowType.Right : UIBottombar.ArrowType.Left;
-                        bottombar.IsArrowActive(arrowtype1, true);
+                        var behindarrow = isright ? UIBottombar.ArrowType.Left  : UIBottombar.ArrowType.Right;
+                        var aheadarrow = isright ? UIBottombar.ArrowType.Right : UIBottombar.ArrowType.Left;
+                        bottombar.IsArrowActive(behindarrow, true);
 
-                        if (normal)
+                        if (isright)
                         {
                             if (bgcounts["Now"] >= bgcounts["Max"])
                             {
                                 bgcounts["Now"] = bgcounts["Max"];
-                                bottombar.IsArrowActive(arrowtype2, false);
+                                bottombar.IsArrowActive(aheadarrow, false);
                             }
                         }
                         else
@@ -214,14 +214,14 @@ namespace UI
                             if (bgcounts["Now"] <= bgcounts["Min"])
                             {
                                 bgcounts["Now"] = bgcounts["Min"];
-                                bottombar.IsArrowActive(arrowtype2, false);
+                                bottombar.IsArrowActive(aheadarrow, false);
                             }
                         }
                     }
                     break;
                 case ArrowActionType.Loop:
                    
-                    if (normal)
+                    if (isright)
                     {
                         if (bgcounts["Now"] > bgcounts["Max"])
                         {

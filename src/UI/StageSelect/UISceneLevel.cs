@@ -45,12 +45,12 @@ namespace UI.StageSelect
 			if (coll2d == null)
 				coll2d = cache_gameobj.GetComponent<Collider2D> ();
 
-			int numbercount = 0;
+			int number = 0;
 			// The number comes from the object name, e.g. "Stage03" gives 3; a name that fails to
 			// parse gives 0, which OnScene refuses.
 			string numinfo = cache_gameobj.name.Replace ("Stage", string.Empty);
-			int.TryParse (numinfo, out numbercount);
-			Number = numbercount;
+			int.TryParse (numinfo, out number);
+			Number = number;
 			number_label.text = Number.ToString ();
 
 			string unlock = PublicMethod.StringBuild ("ステージ", Number, "_解放");

@@ -33,11 +33,6 @@ namespace UI.StageSelect
 		private UIGrid button_grid;
 
 		/// <summary>
-		/// Pieces
-		/// </summary>
-		private static Action<UISceneLevel> ui;
-
-		/// <summary>
 		/// Grid is cached before Start so Init can reposition the buttons.
 		/// </summary>
 		private void Awake()
